@@ -1,0 +1,158 @@
+using System;
+using DairyDevelopmentApp.Common;
+using DairyDevelopmentApp.Models;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace DairyDevelopmentApp.Pages.TabbedPages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ExpencesPage : ContentPage
+    {
+        private WebApiCalls oWebApiCalls=new WebApiCalls();
+        public ExpencesPage()
+        {
+            InitializeComponent();
+
+        }
+
+        protected override async void OnAppearing()
+        {
+
+            LoadingPopupPage loadingPage = new LoadingPopupPage();
+            await PopupNavigation.PushAsync(loadingPage, true);
+            base.OnAppearing();
+            // Not awaited: the popup is removed as soon as GetData reaches its first await, so it
+            // can close before the reachability check finishes or the fields are filled.
+            GetData();
+            await PopupNavigation.RemovePageAsync(loadingPage, true);
+        }
+        private async void GetData()
+        {
+            var ns = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable(
+                GlobalValues.BaseTokenUrl);
+            if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected && ns)
+            {
+                // Filled only when cached expense data exists; when it is null, the entries keep
+                // whatever they already hold.
+                var FarmerExpense = GlobalDataSource.FarmerExpenseData;
+                if (FarmerExpense != null)
+                {
+                    // "N0" rounds to whole units and adds group separators for the current
+                    // culture, e.g. 12345.6 shows as "12,346". GrabData later parses this text
+                    // back, so saved values lose their decimals.
+                    txtElectricity.Text = Convert.ToDecimal(FarmerExpense.Electricity.ToString()).ToString("N0");
+                    txtFuel.Text = Convert.ToDecimal(FarmerExpense.Fuel.ToString()).ToString("N0");
+                    txtFertilizer.Text = Convert.ToDecimal(FarmerExpense.Fertiliser.ToString()).ToString("N0");
+                    txtFarmSupplies.Text = Convert.ToDecimal(FarmerExpense.FarmSupplies.ToString()).ToString("N0");
+                    txtAIandBreeding.Text = Convert.ToDecimal(FarmerExpense.AlAndBreeding.ToString()).ToString("N0");
+                    txtAnimalHealth.Text = Convert.ToDecimal(FarmerExpense.AnimalHealth.ToString()).ToString("N0");
+                    txtMineralsSupplement.Text = Convert.ToDecimal(FarmerExpense.MineralsSupplement.ToString()).ToString("N0");
+                    txtRepairsandMaintenance.Text = Convert.ToDecimal(FarmerExpense.RepairsAndMaintenance.ToString()).ToString("N0");
+                    txtOther.Text = Convert.ToDecimal(FarmerExpense.OtherExpense.ToString()).ToString("N0");
+                }
+            }
+            else
+            {
+                ShowMessage("NO Connection", "Please Connect to the Internet");
+            }
+        }
+
+        private async void btnSave_Clicked(object sender, EventArgs e)        {
+            LoadingPopupPage loadingPage = new LoadingPopupPage();
+            await PopupNavigation.PushAsync(loadingPage, true);
+            var ns = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable(
+                    GlobalValues.BaseTokenUrl);
+            if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected && ns)
+            {
+                try
+                {
+                    // Whether the cache already holds a record decides update versus insert, so
+                    // the cache must be set only for a month that the service already has.
+                    if (GlobalDataSource.FarmerExpenseData != null)
+                    {
+                        // GrabData runs inside the try block because Convert.ToDecimal throws on
+                        // text that is not a number, and the catch below turns that into an alert.
+                        GlobalDataSource.FarmerExpenseData = GrabData();
+                        if (oWebApiCalls.UpdateFarmerExpense(GlobalDataSource.FarmerExpenseData))
+                        {
+                            // Runs only after a successful write, so that derived metrics are
+                            // recomputed from the saved expenses.
+                            oWebApiCalls.ExecSecondaryMetrics();
+                            ShowMessage("Success", "Updated Successfully!");
+                        }
+                        else
+                        {
+                            ShowMessage("Oops!", "Something went wrong!");
+                        }
+                    }
+                    else
+                    {
+                        // The cache is set before the insert result is known, so a failed insert
+                        // still leaves it non-null and the next save goes down the update branch.
+                        GlobalDataSource.FarmerExpenseData = GrabData();
+                        if (oWebApiCalls.InsertFarmerExpense(GlobalDataSource.FarmerExpenseData))
+                        {
+                            oWebApiCalls.ExecSecondaryMetrics();
+                            ShowMessage("Success", "Inserted Successfully!");
+                        }
+                        else
+                        {
+                            ShowMessage("Oops!", "Something went wrong!");
+                        }
+                    }
+
+                }
+                catch (Exception er)
+                {
+                    // Any exception from parsing or from the web calls is shown as raw text rather
+                    // than crashing the async void handler.
+                    ShowMessage("Device says", er.Message);
+                }
+            }
+            else
+            {
+                ShowMessage("No Connection", "Please Connect to the Internet");
+            }
+            // Reached on every path, because the catch handles exceptions, so the loading popup is
+            // always removed.
+            await PopupNavigation.RemovePageAsync(loadingPage, true);
+        }
+
+        public async void ShowMessage(string MessageH, string MessagB)
+        {
+            await DisplayAlert(MessageH, MessagB, "Close");
+        }
+
+        /// <summary>
+        /// Created and modified fields both take the current time and farmer. An update therefore
+        /// also resends CreatedDateTime as now.
+        /// </summary>
+        private FarmerExpense GrabData()
+        {
+            return new FarmerExpense
+            {
+                CompanyId = GlobalValues.CompanyId,
+                Year = GlobalValues.SelectedYear,
+                Month = GlobalValues.SelectedMonth,
+                FarmerId = GlobalValues.FarmerId,
+                AlAndBreeding = Convert.ToDecimal(txtAIandBreeding.Text),
+                AnimalHealth = Convert.ToDecimal(txtAnimalHealth.Text),
+                Electricity = Convert.ToDecimal(txtElectricity.Text),
+                FarmSupplies = Convert.ToDecimal(txtFarmSupplies.Text),
+                Fertiliser = Convert.ToDecimal(txtFertilizer.Text),
+                Fuel = Convert.ToDecimal(txtFuel.Text),
+                MineralsSupplement = Convert.ToDecimal(txtMineralsSupplement.Text),
+                RepairsAndMaintenance = Convert.ToDecimal(txtRepairsandMaintenance.Text),
+                OtherExpense = Convert.ToDecimal(txtOther.Text),
+                CreatedBy = GlobalValues.FarmerId,
+                CreatedDevice = GlobalValues.DeviceType,
+                CreatedDateTime = DateTime.Now,
+                ModifiedBy = GlobalValues.FarmerId,
+                ModifiedDevice = GlobalValues.DeviceType,
+                ModifiedDateTime = DateTime.Now
+            };
+        }
+    }
+}
