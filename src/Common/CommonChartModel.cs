@@ -1,10 +1,8 @@
 using System;
 using DairyDevelopmentApp;
-using DairyDevelopmentApp.@enum;
+using static DairyDevelopmentApp.Common.@enum;
 using DairyDevelopmentApp.Common;
 using DairyDevelopmentApp.Models;
-using DairyDevelopmentApp.Service;
-using DairyDevelopmentApp.Services;
 using Rg.Plugins.Popup.Services;
 using Syncfusion.SfChart.XForms;
 using Syncfusion.SfBusyIndicator.XForms;

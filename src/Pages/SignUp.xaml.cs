@@ -1,5 +1,5 @@
 using DairyDevelopmentApp.Common;
-using DairyDevelopmentApp.Common.@enum;
+using Title = DairyDevelopmentApp.Common.@enum.Title;
 using DairyDevelopmentApp.Models;
 using Newtonsoft.Json;
 using Plugin.Connectivity;

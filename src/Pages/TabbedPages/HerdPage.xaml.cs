@@ -1,5 +1,4 @@
 using DairyDevelopmentApp.Common;
-using DairyDevelopmentApp.Managers;
 using DairyDevelopmentApp.Models;
 using Plugin.Connectivity;
 using Rg.Plugins.Popup.Services;

@@ -3,7 +3,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Syncfusion.SfChart.XForms;
-using DairyDevelopmentApp.Pages.TabbedPages.ReportsTabs;
 using DairyDevelopmentApp.Common;
 
 namespace DairyDevelopmentApp.Pages.TabbedPages.ChartsTabs

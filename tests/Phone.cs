@@ -1,0 +1,57 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using System.Threading;
+using DairyDevelopmentApp.Host;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DairyDevelopmentApp.Tests
+{
+    /// <summary>What a user does on the host again and again: log in, read a mailed code, read a chart.</summary>
+    static class Phone
+    {
+        public static readonly int Year = DateTime.Today.Year;
+        public static readonly string MonthName = CultureInfo.InvariantCulture.DateTimeFormat.GetMonthName(DateTime.Today.Month);
+
+        public static string LogIn(this PhoneHost host, string farmerId, string pin)
+        {
+            host.Run("type FarmerId " + farmerId);
+            host.Run("type Password " + pin);
+            return host.Run("press Login");
+        }
+
+        public static string TypeCode(this PhoneHost host, string code)
+        {
+            string screen = null;
+            for (int i = 0; i < code.Length; i++)
+                screen = host.Run("type txtCode" + (i + 1) + " " + code[i]);
+            return screen;
+        }
+
+        /// <summary>The six-digit code of the newest mail to the address, read from the mail server.</summary>
+        public static string MailedCode(string address)
+        {
+            using var http = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:5080/") };
+            for (int i = 0; i < 100; i++)
+            {
+                var messages = JsonDocument.Parse(http.GetStringAsync("api/messages").Result).RootElement.GetProperty("results");
+                var mail = messages.EnumerateArray().FirstOrDefault(m => m.GetProperty("to").EnumerateArray().Any(to => to.GetString() == address));
+                if (mail.ValueKind == JsonValueKind.Object)
+                    return Regex.Match(http.GetStringAsync("api/messages/" + mail.GetProperty("id").GetString() + "/html").Result, @"\b\d{6}\b").Value;
+                Thread.Sleep(100);
+            }
+            throw new TimeoutException("no mail to " + address);
+        }
+
+        /// <summary>A point of a chart series on the screen, e.g. Point(screen, "Income", "Dec").</summary>
+        public static decimal Point(string screen, string series, string month)
+        {
+            string line = screen.Split('\n').First(l => l.Trim().StartsWith(series + ":"));
+            return decimal.Parse(Regex.Match(line, @"\b" + month + @" (-?[\d.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
+        }
+    }
+}
