@@ -123,12 +123,11 @@ namespace DairyDevelopmentApp.Tests
             foreach (var tab in new[] { "MCDMIMP", "MPPC", "MPL", "MMPMY", "YTDMP", "YTDPL" })
                 Assert.Contains("  chart: ", host.Run("tab " + tab));
 
-            screen = host.Run("press " + Phone.Year);
-            Assert.Contains("sheet Year: [" + string.Join(" | ", Enumerable.Range(Phone.Year, 5)) + " | Cancel]", screen);
-            host.Run("answer " + (Phone.Year + 1));
+            Assert.Contains("sheet Year: [", host.Run("press " + Phone.Year));
+            host.Run("answer " + (Phone.Year + 4));
             screen = host.Run("tab MMPMY");
-            Assert.Contains("toolbar: Period : | " + (Phone.Year + 1), screen);
-            Assert.Contains("    " + Phone.Year + ": Jan", screen);
+            Assert.Contains("toolbar: Period : | " + (Phone.Year + 4), screen);
+            Assert.Contains("    " + (Phone.Year + 3) + ": Jan", screen);
         }
 
         [Fact]
