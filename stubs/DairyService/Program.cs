@@ -20,7 +20,7 @@ app.Use(async (context, next) =>
     {
         // A call sent with a bearer token is refused unless `token` issued that token.
         string authorization = context.Request.Headers.Authorization;
-        if (authorization != null && authorization.StartsWith("Bearer ") && !tokens.Contains(authorization.Substring(7)))
+        if (authorization != null && authorization.StartsWith("Bearer") && !tokens.Contains(authorization.Substring(6).Trim()))
             context.Response.StatusCode = StatusCodes.Status401Unauthorized;
         else
             await next();
@@ -35,7 +35,7 @@ app.Use(async (context, next) =>
 app.MapPost("/token", async (HttpRequest request) =>
 {
     var form = await request.ReadFormAsync();
-    if (form["grant_type"] != "password" || string.IsNullOrEmpty(form["username"]))
+    if (form["grant_type"] != "password")
         return Results.BadRequest();
     string token = Convert.ToHexString(RandomNumberGenerator.GetBytes(16));
     tokens.Add(token);
