@@ -5,10 +5,14 @@ using DairyDevelopmentApp.Host;
 using (var host = new PhoneHost())
 {
     Console.WriteLine(host.Screen());
+    Console.WriteLine();
     string line;
     while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
     {
         if (line.Trim().Length > 0)
+        {
             Console.WriteLine(host.Run(line));
+            Console.WriteLine();
+        }
     }
 }
