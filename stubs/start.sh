@@ -15,11 +15,11 @@ command -v openssl >/dev/null && command -v update-ca-certificates >/dev/null &&
 grep -q "dairyservice.example" /etc/hosts || echo "127.0.0.1 dairyservice.example" >> /etc/hosts
 
 # A certificate for localhost, trusted by this machine, for the mail server's STARTTLS.
-if [ ! -f /usr/local/share/ca-certificates/dairy-mail-localhost.crt ] || [ ! -f "$state/localhost.key" ]; then
-  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=localhost" -addext "subjectAltName=DNS:localhost" \
-    -keyout "$state/localhost.key" -out "$state/localhost.crt" 2>/dev/null
+[ -f "$state/localhost.key" ] || openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=localhost" \
+  -addext "subjectAltName=DNS:localhost" -keyout "$state/localhost.key" -out "$state/localhost.crt" 2>/dev/null
+if ! cmp -s "$state/localhost.crt" /usr/local/share/ca-certificates/dairy-mail-localhost.crt; then
   cp "$state/localhost.crt" /usr/local/share/ca-certificates/dairy-mail-localhost.crt
-  update-ca-certificates >/dev/null
+  update-ca-certificates >/dev/null 2>&1
 fi
 
 pkill -f "DairyService.dll|smtp4dev" || true

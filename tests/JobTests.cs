@@ -140,18 +140,13 @@ namespace DairyDevelopmentApp.Tests
                 ("IncomePage", "txtMilk"), ("ExpencesPage", "txtElectricity"), ("LabourPage", "txtPaidLabour") };
             foreach (var (tab, entry) in entries)
             {
-                host.Run("tab " + tab);
-                host.Run("type " + entry + " 12");
-                Assert.Contains("alert Success: Inserted Successfully!", host.Run("press Save"));
-                host.Run("answer Close");
-                host.Run("type " + entry + " 15");
-                Assert.Contains("alert Success: Updated Successfully!", host.Run("press Save"));
-                host.Run("answer Close");
+                Assert.Contains("alert Success: Inserted Successfully!", host.SaveTab(tab, entry + " 12"));
+                Assert.Contains("alert Success: Updated Successfully!", host.SaveTab(tab, entry + " 15"));
             }
 
             string otherMonth = Phone.MonthName == "May" ? "June" : "May";
             host.Run("press " + Phone.MonthName);
-            Assert.Contains("entry txtOwned: \r", host.Run("answer " + otherMonth).Replace("\n", "\r\n") + "\r");
+            Assert.Matches(@"entry txtOwned: \r?\n", host.Run("answer " + otherMonth));
             host.Run("press " + otherMonth);
             host.Run("answer " + Phone.MonthName);
             foreach (var (tab, entry) in entries)
@@ -168,10 +163,7 @@ namespace DairyDevelopmentApp.Tests
             {
                 host.Run("press " + (month == "January" ? Phone.MonthName : "January"));
                 host.Run("answer " + month);
-                host.Run("tab IncomePage");
-                host.Run("type txtMilk " + milk);
-                host.Run("press Save");
-                host.Run("answer Close");
+                host.SaveTab("IncomePage", "txtMilk " + milk);
             }
             string screen = host.Run("press Annual P & L");
             Assert.Contains("label lblMilkIncome: 3500", screen);

@@ -24,6 +24,17 @@ namespace DairyDevelopmentApp.Tests
             return host.Run("press Login");
         }
 
+        /// <summary>On Farm Data: opens the tab, types into its entries, saves and closes the message; returns the screen with the message.</summary>
+        public static string SaveTab(this PhoneHost host, string tab, params string[] typings)
+        {
+            host.Run("tab " + tab);
+            foreach (var typing in typings)
+                host.Run("type " + typing);
+            string saved = host.Run("press Save");
+            host.Run("answer Close");
+            return saved;
+        }
+
         public static string TypeCode(this PhoneHost host, string code)
         {
             string screen = null;

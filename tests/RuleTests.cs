@@ -103,22 +103,11 @@ namespace DairyDevelopmentApp.Tests
             using var host = new PhoneHost();
             host.LogIn("1010", "1010");
             host.Run("press Farm Data");
-            var records = new[]
-            {
-                ("HerdPage", "txtMCPregnent 10", "txtMCEmpty 5", "txtMVPregnent 4650"),
-                ("FeedPage", "txtConcentrateM 2", "txtConcentrateS 100", null),
-                ("IncomePage", "txtMilk 93000", "txtStock 1000", "txtOther 500"),
-                ("ExpencesPage", "txtElectricity 1500", null, null),
-                ("LabourPage", "txtPaidLabour 3000", "txtOther 1000", "txtLandRentalCost 2000"),
-            };
-            foreach (var (tab, first, second, third) in records)
-            {
-                host.Run("tab " + tab);
-                foreach (var typing in new[] { first, second, third }.Where(t => t != null))
-                    host.Run("type " + typing);
-                Assert.Contains("Inserted Successfully!", host.Run("press Save"));
-                host.Run("answer Close");
-            }
+            Assert.Contains("Inserted Successfully!", host.SaveTab("HerdPage", "txtMCPregnent 10", "txtMCEmpty 5", "txtMVPregnent 4650"));
+            host.SaveTab("FeedPage", "txtConcentrateM 2", "txtConcentrateS 100");
+            host.SaveTab("IncomePage", "txtMilk 93000", "txtStock 1000", "txtOther 500");
+            host.SaveTab("ExpencesPage", "txtElectricity 1500");
+            host.SaveTab("LabourPage", "txtPaidLabour 3000", "txtOther 1000", "txtLandRentalCost 2000");
 
             decimal days = DateTime.DaysInMonth(Phone.Year, DateTime.Today.Month);
             string month = CultureInfo.InvariantCulture.DateTimeFormat.GetAbbreviatedMonthName(DateTime.Today.Month);
@@ -144,9 +133,7 @@ namespace DairyDevelopmentApp.Tests
             string years = string.Join(" | ", Enumerable.Range(Phone.Year, 5));
             Assert.Contains("sheet Year: [" + years + " | Cancel]", host.Run("press " + Phone.Year));
             host.Run("answer " + (Phone.Year + 2));
-            host.Run("type txtOwned 1");
-            Assert.Contains("Inserted Successfully!", host.Run("press Save"));
-            host.Run("answer Close");
+            Assert.Contains("Inserted Successfully!", host.SaveTab("LandPage", "txtOwned 1"));
 
             host.Run("press Dashboard");
             years = string.Join(" | ", Enumerable.Range(Phone.Year + 2, 5));
