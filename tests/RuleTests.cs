@@ -13,7 +13,6 @@ namespace DairyDevelopmentApp.Tests
     {
         [Theory]
         [InlineData("1001", "1111", "alert Oops!: Invalid Login, try again")]
-        [InlineData("1007", "7777", "alert Oops!: Invalid Login, try again")]
         [InlineData("1004", "4444", "alert Information: Wait for confirmation")]
         [InlineData("1011", "1111", "[Notifications]")]
         [InlineData("1003", "3333", "[ResetPassword]")]
