@@ -1,8 +1,8 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Net.Http;
-using System.Text.Json;
+using System.IO;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using DairyDevelopmentApp.Host;
@@ -43,16 +43,24 @@ namespace DairyDevelopmentApp.Tests
             return screen;
         }
 
-        /// <summary>The six-digit code of the newest mail to the address, read from the mail server.</summary>
+        /// <summary>The six-digit code of the newest mail to the address, read from the mail server's Maildir (stubs/.run/mail/new/).</summary>
         public static string MailedCode(string address)
         {
-            using var http = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:5080/") };
+            var root = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(root.FullName, "stubs")))
+                root = root.Parent;
             for (int i = 0; i < 100; i++)
             {
-                var messages = JsonDocument.Parse(http.GetStringAsync("api/messages").Result).RootElement.GetProperty("results");
-                var mail = messages.EnumerateArray().FirstOrDefault(m => m.GetProperty("to").EnumerateArray().Any(to => to.GetString() == address));
-                if (mail.ValueKind == JsonValueKind.Object)
-                    return Regex.Match(http.GetStringAsync("api/messages/" + mail.GetProperty("id").GetString() + "/html").Result, @"\b\d{6}\b").Value;
+                var mail = Directory.GetFiles(Path.Combine(root.FullName, "stubs", ".run", "mail", "new")).OrderByDescending(File.GetLastWriteTimeUtc)
+                    .Select(File.ReadAllText).FirstOrDefault(text => Regex.IsMatch(text, @"(?m)^To: .*" + Regex.Escape(address)));
+                if (mail != null)
+                {
+                    string[] headersAndBody = new Regex(@"\r?\n\r?\n").Split(mail, 2);
+                    string body = headersAndBody[0].Contains("Content-Transfer-Encoding: base64")
+                        ? Encoding.UTF8.GetString(Convert.FromBase64String(headersAndBody[1]))
+                        : Regex.Replace(headersAndBody[1], @"=\r?\n", "");
+                    return Regex.Match(body, @"\b\d{6}\b").Value;
+                }
                 Thread.Sleep(100);
             }
             throw new TimeoutException("no mail to " + address);
