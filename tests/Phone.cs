@@ -54,13 +54,7 @@ namespace DairyDevelopmentApp.Tests
                 var mail = Directory.GetFiles(Path.Combine(root.FullName, "stubs", ".run", "mail", "new")).OrderByDescending(File.GetLastWriteTimeUtc)
                     .Select(File.ReadAllText).FirstOrDefault(text => Regex.IsMatch(text, @"(?m)^To: .*" + Regex.Escape(address)));
                 if (mail != null)
-                {
-                    string[] headersAndBody = new Regex(@"\r?\n\r?\n").Split(mail, 2);
-                    string body = headersAndBody[0].Contains("Content-Transfer-Encoding: base64")
-                        ? Encoding.UTF8.GetString(Convert.FromBase64String(headersAndBody[1]))
-                        : Regex.Replace(headersAndBody[1], @"=\r?\n", "");
-                    return Regex.Match(body, @"\b\d{6}\b").Value;
-                }
+                    return Regex.Match(Encoding.UTF8.GetString(Convert.FromBase64String(new Regex(@"\r?\n\r?\n").Split(mail, 2)[1])), @"\b\d{6}\b").Value;
                 Thread.Sleep(100);
             }
             throw new TimeoutException("no mail to " + address);
