@@ -21,15 +21,7 @@ namespace DairyDevelopmentApp.Tests
         public void CreateAccount_MailsACodeThenStoresThePendingFarmer()
         {
             using var host = new PhoneHost();
-            host.Run("press Create account");
-            host.Run("pick ddlCountry India");
-            host.Run("type txtSupplierId 3001");
-            host.Run("pick ddlTitle Mrs");
-            host.Run("type txtShortName Lakshmi");
-            host.Run("type txtMobile 0779876543");
-            host.Run("type txtEmail lakshmi@farm.example");
-            host.Run("type txtPassword 2468");
-            string screen = host.Run("press Continue");
+            string screen = host.SignUp("India", "3001", "Mrs", "Lakshmi", "0779876543", "lakshmi@farm.example", "2468");
             Assert.Contains("label lblCodeHeader: Email Confirmation", screen);
             string code = Phone.MailedCode("lakshmi@farm.example");
 
@@ -143,6 +135,10 @@ namespace DairyDevelopmentApp.Tests
                 Assert.Contains("alert Success: Inserted Successfully!", host.SaveTab(tab, entry + " 12"));
                 Assert.Contains("alert Success: Updated Successfully!", host.SaveTab(tab, entry + " 15"));
             }
+            host.Run("tab LandPage");
+            Assert.Contains("alert Device says:", host.Run("type txtLeased -"));
+            host.Run("answer Close");
+            Assert.Contains("alert Success: Updated Successfully!", host.SaveTab("LandPage", "txtLeased 2.5"));
 
             string otherMonth = Phone.MonthName == "May" ? "June" : "May";
             host.Run("press " + Phone.MonthName);
@@ -151,6 +147,12 @@ namespace DairyDevelopmentApp.Tests
             host.Run("answer " + Phone.MonthName);
             foreach (var (tab, entry) in entries)
                 Assert.Matches("entry " + entry + @": 15(\.0)?\r?\n", host.Run("tab " + tab));
+            Assert.Contains("entry txtLeased: 2.5", host.Run("tab LandPage"));
+
+            host.Invoke(() => System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE"));
+            host.Run("press Farm Data");
+            host.Run("press " + Phone.Year);
+            Assert.Contains("entry txtLeased: 2,5", host.Run("answer " + Phone.Year));
         }
 
         [Fact]

@@ -35,6 +35,20 @@ namespace DairyDevelopmentApp.Tests
             return saved;
         }
 
+        /// <summary>On Create account: fills in each field and presses Continue; returns the screen.</summary>
+        public static string SignUp(this PhoneHost host, string country, string supplierId, string title, string name, string mobile, string email, string pin)
+        {
+            host.Run("press Create account");
+            host.Run("pick ddlCountry " + country);
+            host.Run("type txtSupplierId " + supplierId);
+            host.Run("pick ddlTitle " + title);
+            host.Run("type txtShortName " + name);
+            host.Run("type txtMobile " + mobile);
+            host.Run("type txtEmail " + email);
+            host.Run("type txtPassword " + pin);
+            return host.Run("press Continue");
+        }
+
         public static string TypeCode(this PhoneHost host, string code)
         {
             string screen = null;

@@ -70,6 +70,22 @@ namespace DairyDevelopmentApp.Tests
             string screen = host.Run("press Continue");
             Assert.Contains("label lblErrorPassword: Invalid PIN Length!", screen);
             Assert.Contains("[SignUp]", screen);
+
+            host.Run("type txtPassword 1234");
+            host.Run("type txtEmail kiprop-at-farm");
+            screen = host.Run("press Continue");
+            Assert.Contains("[SignUp]", screen);
+            Assert.Contains("alert Oops!: Email verification code was not sent, try again!", screen);
+        }
+
+        [Fact]
+        public void CreateAccount_WithATakenSupplierIdStoresNothing()
+        {
+            using var host = new PhoneHost();
+            host.SignUp("Sri Lanka", "1007", "Mr", "Kamal", "0771111111", "kamal.new@farm.example", "2468");
+            string screen = host.TypeCode(Phone.MailedCode("kamal.new@farm.example"));
+            Assert.Contains("[CodeConfirmation]", screen);
+            Assert.Contains("alert Oops!: Somthing went wrong!", screen);
         }
 
         [Fact]
@@ -84,6 +100,13 @@ namespace DairyDevelopmentApp.Tests
             string screen = host.Run("type txtConfirmPwd 2222");
             Assert.Contains("label lblErrConfirmPwd: This PIN don't match. Try again?", screen);
             Assert.Contains("button btnContinue: Continue (disabled)", screen);
+
+            host.Run("type txtConfirmPwd 1111");
+            Assert.Contains("button btnContinue: Continue (disabled)", host.Run("type txtNewPwd 1112"));
+            host.Run("type txtNewPwd 1111");
+            screen = host.Run("press Continue");
+            Assert.Contains("[ResetPassword]", screen);
+            Assert.Contains("label lblErrCurrentPwd: Incorrect PIN!", screen);
         }
 
         [Fact]
@@ -116,7 +139,9 @@ namespace DairyDevelopmentApp.Tests
             Assert.Equal(4000, Phone.Point(screen, "Labour", month));
             Assert.Equal(3500, Phone.Point(screen, "Other", month));
             Assert.Equal(4650 / 15m / days, Phone.Point(host.Run("tab MCDMIMP"), "Litres / Cow", month), 10);
+            host.Invoke(() => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
             Assert.Equal(1500, Phone.Point(host.Run("open MFE"), "", "Electricity"));
+            host.Invoke(() => CultureInfo.CurrentCulture = CultureInfo.InvariantCulture);
 
             screen = host.Run("press Annual P & L");
             Assert.Contains("label lblAvgMilkingCows: 15.0", screen);

@@ -35,12 +35,11 @@ namespace DairyDevelopmentApp.Common
 		/// </summary>
 		public async void Charts(ChartTypes chartTypes)
 		{
+			// The popup is created up front but shown only when a connection is present. It
+			// must be the same instance that is removed after the switch or in the catch.
+			LoadingPopupPage loadingPopupPage = new LoadingPopupPage();
 			try
 			{
-				// The popup is created up front but shown only when a connection is present. It
-				// must be the same instance that is removed after the switch.
-				LoadingPopupPage loadingPopupPage = new LoadingPopupPage();
-
 				// Only a case that adds a series with YAxis set to yAxis shows the third axis.
 				// Cases that only set OpposedPosition on it leave it off the chart.
 				CategoryAxis primaryAxis = new CategoryAxis();
@@ -92,7 +91,7 @@ namespace DairyDevelopmentApp.Common
 							lineSeries1.ItemsSource = cumulativeProfitLossChartModel.Data1;
 							lineSeries1.XBindingPath = "Month";
 							lineSeries1.YBindingPath = "Data1";
-							lineSeries1.Label = "Monthly Profit / Loss";
+							lineSeries1.Label = "Cumulative Profit / Loss";
 							lineSeries1.DataMarker = new ChartDataMarker();
 							lineSeries1.DataMarker.ShowLabel = false;
 							lineSeries1.EnableTooltip = true;
@@ -106,7 +105,7 @@ namespace DairyDevelopmentApp.Common
 							// every case.
 							zoomPanBehavior.EnableSelectionZooming = true;
 
-							chart.Title.Text = "Monthly Profit";
+							chart.Title.Text = "Cumulative Profit/Loss";
 							chart.PrimaryAxis = primaryAxis;
 							chart.SecondaryAxis = secondaryAxis;
 							chart.Legend = new ChartLegend();
@@ -859,9 +858,10 @@ namespace DairyDevelopmentApp.Common
 					ShowMessage("No Connection", "Please Connect to the Internet");
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
-				throw;
+				ShowMessage("Device says", ex.Message);
+				await PopupNavigation.RemovePageAsync(loadingPopupPage);
 			}
 		}
 		/// <summary>

@@ -60,6 +60,7 @@ namespace DairyDevelopmentApp.Common
                         Console.WriteLine("Error message: " + xx.Message);
                     }
                 }
+                message.Dispose();
             }
             catch (Exception xx)
             {

@@ -114,7 +114,7 @@ namespace DairyDevelopmentApp.Pages
 					lblOwnerLabourValue.Text= string.IsNullOrEmpty(labourFinance.OwnerLabourValue.ToString()) ? "0.0" : labourFinance.OwnerLabourValue.ToString();
 					
 					// When no expense record exists the expense labels are set to "0.0" so the
-					// total below still parses; Capital Costs keeps its previous text.
+					// total below still parses.
 					if (farmerExpense != null)
 					{
 						lblFertiliser.Text = string.IsNullOrEmpty(farmerExpense.Fertiliser.ToString()) ? "0.0" : farmerExpense.Fertiliser.ToString();
@@ -133,6 +133,7 @@ namespace DairyDevelopmentApp.Pages
 						lblAIandAnimalHealth.Text = "0.0";
 						lblMineralSupplements.Text = "0.0";
 						lblRepairsandMaintenance.Text = "0.0";
+						lblCapitalCosts.Text = "0.0";
 					}
 
 					// The expense total is parsed back from the label texts, so it depends on each
@@ -211,40 +212,48 @@ namespace DairyDevelopmentApp.Pages
 		private async void Item1_ClickedAsync(object sender, EventArgs e)
 		{
 			LoadingPopupPage loadingPage = new LoadingPopupPage();
-			await PopupNavigation.PushAsync(loadingPage, true);
-			bool val = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
-			if (CrossConnectivity.Current.IsConnected && val != false)
+			try
 			{
-				List<string> items = new List<string>();
-				items = oWebApiCalls.GetYears();
-				// The last entry returned by GetYears is taken as the base year, then four
-				// following years are appended; e.g. a last year of 2020 adds 2021 to 2024. An
-				// empty list throws here.
-				int CurrentYear = Convert.ToInt32(items[items.Count - 1]);
-				for (int i = 1; i < 5; i++)
+				await PopupNavigation.PushAsync(loadingPage, true);
+				bool val = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
+				if (CrossConnectivity.Current.IsConnected && val != false)
 				{
-					CurrentYear = CurrentYear + 1;
-					items.Add(CurrentYear.ToString());
-				}
+					List<string> items = new List<string>();
+					items = oWebApiCalls.GetYears();
+					// The last entry returned by GetYears is taken as the base year, then four
+					// following years are appended; e.g. a last year of 2020 adds 2021 to 2024. An
+					// empty list throws here, and the catch shows it.
+					int CurrentYear = Convert.ToInt32(items[items.Count - 1]);
+					for (int i = 1; i < 5; i++)
+					{
+						CurrentYear = CurrentYear + 1;
+						items.Add(CurrentYear.ToString());
+					}
 
-				var action = await DisplayActionSheet("Year", "Cancel", null, items.ToArray());
-				// On Cancel the previously chosen year is kept (StaticYear) or, before any choice,
-				// the current lblYear; otherwise the picked year text replaces it.
-				lblYear = action == "Cancel" ? (StaticYear == string.Empty || action == null ? lblYear : StaticYear) : action;
-				// A parsed year of 0 leaves GlobalValues.SelectedYear unchanged; the new value is
-				// set before LoadData so the reload uses it.
-				GlobalValues.SelectedYear = Convert.ToInt32(lblYear) == 0 ? GlobalValues.SelectedYear : Convert.ToInt32(lblYear);
-				// StaticYear remembers the last effective year so a later Cancel can restore it.
-				StaticYear = (action == "Cancel" || action == string.Empty || action == null ? GlobalValues.SelectedYear.ToString() : action);
-				// LoadData is not awaited, so this handler removes its own popup while the reload
-				// runs with a second popup of its own.
-				LoadData();
+					var action = await DisplayActionSheet("Year", "Cancel", null, items.ToArray());
+					// On Cancel or dismissal the previously chosen year is kept (StaticYear) or, before
+					// any choice, the current lblYear; otherwise the picked year text replaces it.
+					lblYear = action == "Cancel" || action == null ? (StaticYear == string.Empty ? lblYear : StaticYear) : action;
+					// A parsed year of 0 leaves GlobalValues.SelectedYear unchanged; the new value is
+					// set before LoadData so the reload uses it.
+					GlobalValues.SelectedYear = Convert.ToInt32(lblYear) == 0 ? GlobalValues.SelectedYear : Convert.ToInt32(lblYear);
+					// StaticYear remembers the last effective year so a later Cancel can restore it.
+					StaticYear = (action == "Cancel" || action == string.Empty || action == null ? GlobalValues.SelectedYear.ToString() : action);
+					// LoadData is not awaited, so this handler removes its own popup while the reload
+					// runs with a second popup of its own.
+					LoadData();
+				}
+				else
+				{
+					ShowMessage("Device says", "Please Connect to the Internet");
+				}
+				await PopupNavigation.RemovePageAsync(loadingPage, true);
 			}
-			else
+			catch (Exception ex)
 			{
-				ShowMessage("Device says", "Please Connect to the Internet");
+				ShowMessage("Device says", ex.Message.ToString());
+				await PopupNavigation.RemovePageAsync(loadingPage, true);
 			}
-			await PopupNavigation.RemovePageAsync(loadingPage, true);
 		}
 
 		protected override async void OnAppearing()

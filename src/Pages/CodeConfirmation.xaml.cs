@@ -133,7 +133,7 @@ namespace DairyDevelopmentApp.Pages
                 oUsers.ModifiedDevice = GlobalValues.DeviceType;
 
                 oIsSuccess = oWebApiCalls.InsertSupplierDetails(GlobalValues.supplierUserMaintain);
-                oIsSuccess = oWebApiCalls.EmailAuthorise(oUsers);
+                oIsSuccess = oIsSuccess && oWebApiCalls.EmailAuthorise(oUsers);
             }
 
             catch (Exception ex)

@@ -62,50 +62,58 @@ namespace DairyDevelopmentApp.Pages
         /// </summary>
         private async void Item1_ClickedAsync(object sender, EventArgs e)
         {
-            if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected)
+            LoadingPopupPage loadingPage = new LoadingPopupPage();
+            try
             {
-                LoadingPopupPage loadingPage = new LoadingPopupPage();
-                await PopupNavigation.PushAsync(loadingPage, true);
-
-                List<string> listYear = new List<string>();
-                listYear = oWebApiCalls.GetYears();
-                await PopupNavigation.RemovePageAsync(loadingPage, true);
-                await PopupNavigation.PushAsync(loadingPage, true);
-
-                // Throws if GetYears returns an empty list. Example: with "2018","2019" returned,
-                // the sheet shows 2018 through 2023.
-                int a = Convert.ToInt32(listYear[listYear.Count - 1]);
-                for (int i = 1; i < 5; i++)
+                if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected)
                 {
-                    a = a + 1;
-                    listYear.Add(a.ToString());
+                    await PopupNavigation.PushAsync(loadingPage, true);
+
+                    List<string> listYear = new List<string>();
+                    listYear = oWebApiCalls.GetYears();
+                    await PopupNavigation.RemovePageAsync(loadingPage, true);
+                    await PopupNavigation.PushAsync(loadingPage, true);
+
+                    // Throws if GetYears returns an empty list, and the catch shows it. Example: with
+                    // "2018","2019" returned, the sheet shows 2018 through 2023.
+                    int a = Convert.ToInt32(listYear[listYear.Count - 1]);
+                    for (int i = 1; i < 5; i++)
+                    {
+                        a = a + 1;
+                        listYear.Add(a.ToString());
+                    }
+                    await PopupNavigation.RemovePageAsync(loadingPage, true);
+
+                    var action = await DisplayActionSheet("Year", "Cancel", null, listYear.ToArray());
+                    // Cancel or dismissal keeps the last confirmed year (StaticYear) or, before any
+                    // choice, the current label year.
+                    lblYear = action == "Cancel" || action == null ? StaticYear == string.Empty ? lblYear : StaticYear : action;
+                    await PopupNavigation.PushAsync(loadingPage, true);
+
+                    // Convert.ToInt32 throws on a non-numeric label; a zero year keeps the previous
+                    // selection.
+                    Common.GlobalValues.SelectedYear = Convert.ToInt32(lblYear) == 0 ? Common.GlobalValues.SelectedYear : Convert.ToInt32(lblYear);
+                    StaticYear = action == "Cancel" || action == string.Empty || action == null ? Common.GlobalValues.SelectedYear.ToString() : action;
+
+                    // Tabs must be removed before NavigationPages adds the new set, otherwise the old
+                    // pages stay as extra tabs.
+                    RemoveNav();
+                    await PopupNavigation.RemovePageAsync(loadingPage, true);
+                    await PopupNavigation.PushAsync(loadingPage, true);
+                    NavigationPages();
+                    await PopupNavigation.RemovePageAsync(loadingPage, true);
+
+
                 }
-                await PopupNavigation.RemovePageAsync(loadingPage, true);
-
-                var action = await DisplayActionSheet("Year", "Cancel", null, listYear.ToArray());
-                // Cancel or dismissal keeps the last confirmed year (StaticYear) or, before any
-                // choice, the current label year.
-                lblYear = action == "Cancel" || action == null ? StaticYear == string.Empty ? lblYear : StaticYear : action;
-                await PopupNavigation.PushAsync(loadingPage, true);
-
-                // Convert.ToInt32 throws on a non-numeric label; a zero year keeps the previous
-                // selection.
-                Common.GlobalValues.SelectedYear = Convert.ToInt32(lblYear) == 0 ? Common.GlobalValues.SelectedYear : Convert.ToInt32(lblYear);
-                StaticYear = action == "Cancel" || action == string.Empty || action == null ? Common.GlobalValues.SelectedYear.ToString() : action;
-
-                // Tabs must be removed before NavigationPages adds the new set, otherwise the old
-                // pages stay as extra tabs.
-                RemoveNav();
-                await PopupNavigation.RemovePageAsync(loadingPage, true);
-                await PopupNavigation.PushAsync(loadingPage, true);
-                NavigationPages();
-                await PopupNavigation.RemovePageAsync(loadingPage, true);
-
-
+                else
+                {
+                    ShowMessage("No Connection", "Please Connect to the Internet");
+                }
             }
-            else
+            catch (Exception ex)
             {
-                ShowMessage("No Connection", "Please Connect to the Internet");
+                ShowMessage("Device says", ex.Message);
+                await PopupNavigation.RemovePageAsync(loadingPage, true);
             }
         }
 

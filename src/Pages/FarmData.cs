@@ -14,7 +14,7 @@ namespace DairyDevelopmentApp.Pages
     public class FarmData : TabbedPage
     {
         string lblYear = DateTime.Today.Year.ToString();
-        string lblMonth = CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(DateTime.Today.Month).ToString();
+        string lblMonth = CultureInfo.InvariantCulture.DateTimeFormat.GetMonthName(DateTime.Today.Month).ToString();
         string Label = "Period :";
         string StaticYear = string.Empty;
         string StaticMonth = string.Empty;
@@ -62,6 +62,7 @@ namespace DairyDevelopmentApp.Pages
         /// </summary>
         private async void Item1_ClickedAsync(object sender, EventArgs e)
         {
+            LoadingPopupPage loadingPage = new LoadingPopupPage();
             try
             {
                 // Probes port 80 of the token host with a 5000 ms timeout, so the handler may wait
@@ -71,12 +72,11 @@ namespace DairyDevelopmentApp.Pages
                 {
                     if (wifiReachable)
                     {
-                        LoadingPopupPage loadingPage = new LoadingPopupPage();
                         await PopupNavigation.PushAsync(loadingPage, true);
                         List<string> listYear = new List<string>();
                         listYear = oWebApiCalls.GetYears();
                         // Appends the four years after the last one returned; an empty list throws
-                        // here. Example: last "2020" adds 2021 to 2024.
+                        // here, and the catch shows it. Example: last "2020" adds 2021 to 2024.
                         int a = Convert.ToInt32(listYear[listYear.Count - 1]);
                         for (int i = 1; i < 5; i++)
                         {
@@ -116,18 +116,16 @@ namespace DairyDevelopmentApp.Pages
             }
             catch (Exception ex)
             {
-
-                // Rethrows from an async void handler, so the exception is raised on the UI
-                // synchronization context instead of reaching a caller.
-                throw ex;
+                ShowMessage("Device says", ex.Message);
+                await PopupNavigation.RemovePageAsync(loadingPage, true);
             }
         }
         /// <summary>
-        /// Month picker; same connectivity checks as the year picker, but errors are shown as an
-        /// alert rather than rethrown.
+        /// Month picker; same connectivity checks and error alert as the year picker.
         /// </summary>
         private async void Item2_ClickedAsync(object sender, EventArgs e)
         {
+            LoadingPopupPage loadingPage = new LoadingPopupPage();
             try
             {
                 bool wifiReachable = await CrossConnectivity.Current.IsRemoteReachable(Common.GlobalValues.BaseTokenUrl, 80, 5000);
@@ -135,11 +133,7 @@ namespace DairyDevelopmentApp.Pages
                 {
                     if (wifiReachable)
                     {
-                        LoadingPopupPage loadingPage = new LoadingPopupPage();
                         var action = await DisplayActionSheet("Month", "Cancel", null, Month);
-                        // lblMonth starts from the current culture, while the sheet offers English
-                        // names; outside English cultures the initial month only maps through
-                        // GetMonthNo after a choice.
                         var setMonth = action == "Cancel" || action == null ? StaticMonth == string.Empty ? lblMonth : StaticMonth : action;
                         lblMonth = setMonth;
                         await PopupNavigation.PushAsync(loadingPage, true);
@@ -164,6 +158,7 @@ namespace DairyDevelopmentApp.Pages
             catch (Exception ex)
             {
                 ShowMessage("Device says", ex.Message);
+                await PopupNavigation.RemovePageAsync(loadingPage, true);
             }
         }
         /// <summary>

@@ -127,6 +127,10 @@ namespace DairyDevelopmentApp.Pages
                     GlobalValues.RecoveryCode = PPCode;
                     SendMail(GlobalValues.RecoveryCode);
                 }
+                else
+                {
+                    ShowMessage("Oops!", "This email doesn't match the one you provided! Try again!");
+                }
                 await PopupNavigation.RemovePageAsync(loadingPage);
 
             }
@@ -154,6 +158,10 @@ namespace DairyDevelopmentApp.Pages
                     ShowMessage("Successful", "Password recovery code was successfully sent, Check your mail.!");
                     Application.Current.MainPage = new CodeConfirmation();
                 }
+                else
+                {
+                    ShowMessage("Oops!", "Password recovery code was not sent, try again!");
+                }
             }
             catch (Exception exp)
             {
@@ -170,6 +178,7 @@ namespace DairyDevelopmentApp.Pages
                 if (!Regex.IsMatch(txtEmail.Text, GlobalValues.EmailValidation))
                 {
                     lblErrorEmail.Text = "Email not valied!";
+                    btnContinue.IsEnabled = false;
                     txtEmail.Focus();
                 }
                 else

@@ -49,6 +49,10 @@ namespace DairyDevelopmentApp.Pages
             {
                 DisplayAlert("Connection", "Please Connect to the Internet", "OK");
             };
+            LoginVM.DisplayErrorPrompt += message =>
+            {
+                ShowMessage("Device says", message);
+            };
             //Command to move to Sign Up page
             TapGestureRecognizerForCreateAccount.Tapped += (s, e) => {
                 Application.Current.MainPage = new SignUp();

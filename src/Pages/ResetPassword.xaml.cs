@@ -85,6 +85,7 @@ namespace DairyDevelopmentApp.Pages
                                 await PopupNavigation.RemovePageAsync(loadingPage);
                                 break;
                             case 1:
+                            default:
                                 await PopupNavigation.RemovePageAsync(loadingPage);
                                 break;
                             case 8://Successful login with current passwprd, allow reset
@@ -103,9 +104,10 @@ namespace DairyDevelopmentApp.Pages
                 ShowMessage("No Connection", "Please Connect to the Internet");
                 await PopupNavigation.RemovePageAsync(loadingPage);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                throw;
+                ShowMessage("Device says", ex.Message);
+                await PopupNavigation.RemovePageAsync(loadingPage);
             }
         }
         private async void btnContinue_Clicked(object sender, EventArgs e)
@@ -123,7 +125,7 @@ namespace DairyDevelopmentApp.Pages
                         switch (GlobalValues.PasswordResetMode)
                         {
                             case 0://use current password to change to new. 
-                                if (!string.IsNullOrEmpty(txtCurrentPwd.Text))
+                                if (!string.IsNullOrEmpty(txtCurrentPwd.Text) && oWebApiCalls.IsUserValid(GlobalValues.FarmerId, txtCurrentPwd.Text).LoginStatus == 8)
                                 {
                                     if (!string.IsNullOrEmpty(txtNewPwd.Text))
                                     {
@@ -163,7 +165,7 @@ namespace DairyDevelopmentApp.Pages
                                 else
                                 {
                                     GlobalValues.Shake(txtCurrentPwd);
-                                    lblErrCurrentPwd.Text = "This field required!";
+                                    lblErrCurrentPwd.Text = string.IsNullOrEmpty(txtCurrentPwd.Text) ? "This field required!" : "Incorrect PIN!";
                                 }
                                 break;
                             case 1://Change or set new password after farmer reg. No need for current password
@@ -211,6 +213,12 @@ namespace DairyDevelopmentApp.Pages
             {
                 this.ShowMessage("Device says", ex.Message);
             }
+        }
+
+        private void txtNewPwd_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            if (!string.IsNullOrEmpty(txtConfirmPwd.Text))
+                txtConfirmPwd_TextChanged(sender, e);
         }
 
         private void txtConfirmPwd_TextChanged(object sender, TextChangedEventArgs e)

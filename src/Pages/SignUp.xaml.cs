@@ -90,7 +90,7 @@ namespace DairyDevelopmentApp.Pages
                                                                 oSuppliers.Title = Convert.ToInt32(this.ddlTitle.SelectedIndex);
                                                                 oSuppliers.ShortName = this.txtShortName.Text;
                                                                 oSuppliers.LongName = this.txtLongName.Text;
-                                                                oSuppliers.DateOfJoin = Convert.ToDateTime("1993-03-07");
+                                                                oSuppliers.DateOfJoin = DateTime.Now;
                                                                 oSuppliers.Mobile = this.txtMobile.Text;
                                                                 oSuppliers.Email = this.txtEmail.Text;
                                                                 oSuppliers.CreatedBy = this.txtShortName.Text;
@@ -118,10 +118,12 @@ namespace DairyDevelopmentApp.Pages
                                                                 GlobalValues.supplierUserMaintain.oSuppliers = oSuppliers;
                                                                 GlobalValues.supplierUserMaintain.oUser = oUser;
                                                                 GlobalValues.RecoveryCode = NextRecoveryCode(111111, 999999);
-                                                                SendMail(GlobalValues.RecoveryCode);
-                                                                ClearData();
-                                                                GlobalValues.CodeConfirmationMode = 1;
-                                                                Application.Current.MainPage = new CodeConfirmation();
+                                                                if (SendMail(GlobalValues.RecoveryCode))
+                                                                {
+                                                                    ClearData();
+                                                                    GlobalValues.CodeConfirmationMode = 1;
+                                                                    Application.Current.MainPage = new CodeConfirmation();
+                                                                }
                                                                 await PopupNavigation.RemovePageAsync(loadingPage, true);
 
                                                             }
@@ -169,9 +171,9 @@ namespace DairyDevelopmentApp.Pages
                                     }
                                     else
                                     {
-                                        GlobalValues.Shake(this.txtSupplierId);
-                                        lblErrorSupplierId.Text = "This field required!";
-                                        this.txtSupplierId.Focus();
+                                        GlobalValues.PickerShake(this.ddlTitle);
+                                        lblErrorTitle.Text = "This field required!";
+                                        this.ddlTitle.Focus();
                                     }
                                 }
                                 else
@@ -252,7 +254,7 @@ namespace DairyDevelopmentApp.Pages
             catch (Exception ex)
             {
                 ShowMessage("Device says", ex.Message);
-
+                await PopupNavigation.RemovePageAsync(loadingPage, true);
             }
         }
         private void btnCancel_Clicked(object sender, EventArgs e)
@@ -401,8 +403,9 @@ namespace DairyDevelopmentApp.Pages
             await PopupNavigation.RemovePageAsync(loadingPage, true);
         }
 
-        private void SendMail(int code)
+        private bool SendMail(int code)
         {
+            bool x = false;
             try
             {
                 string to = this.txtEmail.Text;
@@ -410,17 +413,22 @@ namespace DairyDevelopmentApp.Pages
                 string subject = "Dairy Farm Email Confirmation";
                 string body = "<h1><center>Email verification!!</center></h1><p>You have selected " + this.txtEmail.Text + " as your <b>Dairy Farm Account</b>. To verify this address belongs to you, enter the code below on the email verification page.</p><p> <b>" + code + " </b></p><p>For further information please contact <a href='https://www.greenfield-apps.example'>Greenfield Apps (Pvt)Ltd.</a> </p><p>❤️ by Greenfield Apps.</p>";
                 SendMail sendMail = new SendMail();
-                bool x = sendMail.SendMails(code, to, subject, body);
+                x = sendMail.SendMails(code, to, subject, body);
                 if (x)
                 {
                     ShowMessage("Successful", "Email verification code was successfully sent, Check your mail.!");
                     Application.Current.MainPage = new CodeConfirmation();
+                }
+                else
+                {
+                    ShowMessage("Oops!", "Email verification code was not sent, try again!");
                 }
             }
             catch (Exception ex)
             {
                 ShowMessage("Device says", ex.Message);
             }
+            return x;
         }
         public async void ShowMessage(string MessageH, string MessagB)
         {

@@ -55,6 +55,7 @@ namespace DairyDevelopmentApp.ViewsModel
         public Action SuccessfullyLoginWithNotification;
         public Action PasswordResetPermition;
         public Action DisplayNoConnectivityPrompt;
+        public Action<string> DisplayErrorPrompt;
         public Action FarmerIdShake;
         public Action PasswordShake;
         public Action FarmerIdFocus;
@@ -178,7 +179,8 @@ namespace DairyDevelopmentApp.ViewsModel
             }
             catch (Exception ex)
             {
-                throw ex;
+                await PopupNavigation.RemovePageAsync(loadingPage);
+                DisplayErrorPrompt(ex.Message);
             }
         }
 

@@ -18,7 +18,10 @@ namespace __livexaml {
             beginReceiveMethod.Invoke(Object, new object[]{callback, state});
         }
         public byte[] EndReceive(System.IAsyncResult result, ref object remoteEndPoint) {
-            return (byte[])endReceiveMethod.Invoke(Object, new object[]{result, remoteEndPoint});
+            object[] arguments = new object[]{result, remoteEndPoint};
+            byte[] received = (byte[])endReceiveMethod.Invoke(Object, arguments);
+            remoteEndPoint = arguments[1];
+            return received;
         }
     }
 }

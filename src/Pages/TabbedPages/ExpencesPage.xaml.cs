@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using DairyDevelopmentApp.Common;
 using DairyDevelopmentApp.Models;
 using Rg.Plugins.Popup.Services;
@@ -23,12 +24,11 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
             LoadingPopupPage loadingPage = new LoadingPopupPage();
             await PopupNavigation.PushAsync(loadingPage, true);
             base.OnAppearing();
-            // Not awaited: the popup is removed as soon as GetData reaches its first await, so it
-            // can close before the reachability check finishes or the fields are filled.
-            GetData();
+            // Awaited, so the popup stays until the fields are filled.
+            await GetData();
             await PopupNavigation.RemovePageAsync(loadingPage, true);
         }
-        private async void GetData()
+        private async Task GetData()
         {
             var ns = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable(
                 GlobalValues.BaseTokenUrl);
@@ -39,18 +39,16 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
                 var FarmerExpense = GlobalDataSource.FarmerExpenseData;
                 if (FarmerExpense != null)
                 {
-                    // "N0" rounds to whole units and adds group separators for the current
-                    // culture, e.g. 12345.6 shows as "12,346". GrabData later parses this text
-                    // back, so saved values lose their decimals.
-                    txtElectricity.Text = Convert.ToDecimal(FarmerExpense.Electricity.ToString()).ToString("N0");
-                    txtFuel.Text = Convert.ToDecimal(FarmerExpense.Fuel.ToString()).ToString("N0");
-                    txtFertilizer.Text = Convert.ToDecimal(FarmerExpense.Fertiliser.ToString()).ToString("N0");
-                    txtFarmSupplies.Text = Convert.ToDecimal(FarmerExpense.FarmSupplies.ToString()).ToString("N0");
-                    txtAIandBreeding.Text = Convert.ToDecimal(FarmerExpense.AlAndBreeding.ToString()).ToString("N0");
-                    txtAnimalHealth.Text = Convert.ToDecimal(FarmerExpense.AnimalHealth.ToString()).ToString("N0");
-                    txtMineralsSupplement.Text = Convert.ToDecimal(FarmerExpense.MineralsSupplement.ToString()).ToString("N0");
-                    txtRepairsandMaintenance.Text = Convert.ToDecimal(FarmerExpense.RepairsAndMaintenance.ToString()).ToString("N0");
-                    txtOther.Text = Convert.ToDecimal(FarmerExpense.OtherExpense.ToString()).ToString("N0");
+                    // Shown as stored, as GrabData later parses this text back.
+                    txtElectricity.Text = Convert.ToDecimal(FarmerExpense.Electricity.ToString()).ToString();
+                    txtFuel.Text = Convert.ToDecimal(FarmerExpense.Fuel.ToString()).ToString();
+                    txtFertilizer.Text = Convert.ToDecimal(FarmerExpense.Fertiliser.ToString()).ToString();
+                    txtFarmSupplies.Text = Convert.ToDecimal(FarmerExpense.FarmSupplies.ToString()).ToString();
+                    txtAIandBreeding.Text = Convert.ToDecimal(FarmerExpense.AlAndBreeding.ToString()).ToString();
+                    txtAnimalHealth.Text = Convert.ToDecimal(FarmerExpense.AnimalHealth.ToString()).ToString();
+                    txtMineralsSupplement.Text = Convert.ToDecimal(FarmerExpense.MineralsSupplement.ToString()).ToString();
+                    txtRepairsandMaintenance.Text = Convert.ToDecimal(FarmerExpense.RepairsAndMaintenance.ToString()).ToString();
+                    txtOther.Text = Convert.ToDecimal(FarmerExpense.OtherExpense.ToString()).ToString();
                 }
             }
             else
@@ -89,11 +87,12 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
                     }
                     else
                     {
-                        // The cache is set before the insert result is known, so a failed insert
-                        // still leaves it non-null and the next save goes down the update branch.
-                        GlobalDataSource.FarmerExpenseData = GrabData();
-                        if (oWebApiCalls.InsertFarmerExpense(GlobalDataSource.FarmerExpenseData))
+                        // The cache is set only once the insert succeeds, so a failed insert is
+                        // tried again as an insert.
+                        FarmerExpense oFarmerExpense = GrabData();
+                        if (oWebApiCalls.InsertFarmerExpense(oFarmerExpense))
                         {
+                            GlobalDataSource.FarmerExpenseData = oFarmerExpense;
                             oWebApiCalls.ExecSecondaryMetrics();
                             ShowMessage("Success", "Inserted Successfully!");
                         }

@@ -3,6 +3,7 @@ using DairyDevelopmentApp.Models;
 using Plugin.Connectivity;
 using Rg.Plugins.Popup.Services;
 using System;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -23,14 +24,12 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
             await PopupNavigation.PushAsync(loadingPage, true);
 
             base.OnAppearing();
-            // GetData is async void and is not awaited, so the loading popup is removed as soon as
-            // GetData reaches its first await, before the connectivity check and the field filling
-            // finish.
-            GetData();
+            // GetData is awaited, so the loading popup stays until the fields are filled.
+            await GetData();
             await PopupNavigation.RemovePageAsync(loadingPage, true);
         }
 
-        private async void GetData()
+        private async Task GetData()
         {
             // The reachability probe goes to the token host on port 80 with a 5000 ms timeout;
             // when it fails, the saved figures are not shown even if the device reports a
@@ -42,26 +41,24 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
 
                 if (farmerFeed != null)
                 {
-                    // N1 rounds to one decimal place and inserts group separators for the current
-                    // culture, so 1234.56 is shown as "1,234.6" and a reload can alter the stored
-                    // precision.
-                    txtConcentrateM.Text = Convert.ToDecimal(farmerFeed.ConcentrateMilking).ToString("N1");
-                    txtConcentrateD.Text = Convert.ToDecimal(farmerFeed.ConcentrateDry).ToString("N1");
-                    txtConcentrateY.Text = Convert.ToDecimal(farmerFeed.ConcentrateYoung).ToString("N1");
-                    txtConcentrateS.Text = Convert.ToDecimal(farmerFeed.ConcentrateCost).ToString("N1");
-                    txtByProductM.Text = Convert.ToDecimal(farmerFeed.ByProductMilking).ToString("N1");
-                    txtByProductD.Text = Convert.ToDecimal(farmerFeed.ByProductDry).ToString("N1");
-                    txtByProductY.Text = Convert.ToDecimal(farmerFeed.ByProductYoung).ToString("N1");
-                    txtByProductS.Text = Convert.ToDecimal(farmerFeed.ByProductCost).ToString("N1");
-                    txtFodderHQM.Text = Convert.ToDecimal(farmerFeed.FodderHighQMilking).ToString("N1");
-                    txtFodderHQD.Text = Convert.ToDecimal(farmerFeed.FodderHighQDry).ToString("N1");
-                    txtFodderHQY.Text = Convert.ToDecimal(farmerFeed.FodderHighQYoung).ToString("N1");
-                    txtFodderLQM.Text = Convert.ToDecimal(farmerFeed.FodderLowQMilking).ToString("N1");
-                    txtFodderLQD.Text = Convert.ToDecimal(farmerFeed.FodderLowQDry).ToString("N1");
-                    txtFodderLQY.Text = Convert.ToDecimal(farmerFeed.FodderLowQYoung).ToString("N1");
-                    txtConservedFoddM.Text = Convert.ToDecimal(farmerFeed.ConservedFodderMilking).ToString("N1");
-                    txtConservedFoddD.Text = Convert.ToDecimal(farmerFeed.ConservedFodderDry).ToString("N1");
-                    txtConservedFoddY.Text = Convert.ToDecimal(farmerFeed.ConservedFodderYoung).ToString("N1");
+                    // Shown as stored, so a reload keeps the stored precision.
+                    txtConcentrateM.Text = Convert.ToDecimal(farmerFeed.ConcentrateMilking).ToString();
+                    txtConcentrateD.Text = Convert.ToDecimal(farmerFeed.ConcentrateDry).ToString();
+                    txtConcentrateY.Text = Convert.ToDecimal(farmerFeed.ConcentrateYoung).ToString();
+                    txtConcentrateS.Text = Convert.ToDecimal(farmerFeed.ConcentrateCost).ToString();
+                    txtByProductM.Text = Convert.ToDecimal(farmerFeed.ByProductMilking).ToString();
+                    txtByProductD.Text = Convert.ToDecimal(farmerFeed.ByProductDry).ToString();
+                    txtByProductY.Text = Convert.ToDecimal(farmerFeed.ByProductYoung).ToString();
+                    txtByProductS.Text = Convert.ToDecimal(farmerFeed.ByProductCost).ToString();
+                    txtFodderHQM.Text = Convert.ToDecimal(farmerFeed.FodderHighQMilking).ToString();
+                    txtFodderHQD.Text = Convert.ToDecimal(farmerFeed.FodderHighQDry).ToString();
+                    txtFodderHQY.Text = Convert.ToDecimal(farmerFeed.FodderHighQYoung).ToString();
+                    txtFodderLQM.Text = Convert.ToDecimal(farmerFeed.FodderLowQMilking).ToString();
+                    txtFodderLQD.Text = Convert.ToDecimal(farmerFeed.FodderLowQDry).ToString();
+                    txtFodderLQY.Text = Convert.ToDecimal(farmerFeed.FodderLowQYoung).ToString();
+                    txtConservedFoddM.Text = Convert.ToDecimal(farmerFeed.ConservedFodderMilking).ToString();
+                    txtConservedFoddD.Text = Convert.ToDecimal(farmerFeed.ConservedFodderDry).ToString();
+                    txtConservedFoddY.Text = Convert.ToDecimal(farmerFeed.ConservedFodderYoung).ToString();
                 }
             }
             else
@@ -84,8 +81,7 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
                     if (GlobalDataSource.FarmerFeedData != null)
                     {
                         // The shared record is replaced before the server call, so after a failed
-                        // update or insert it still holds the new form values, and the next save
-                        // takes the update branch.
+                        // update it still holds the new form values.
                         GlobalDataSource.FarmerFeedData = GrabData();
                         if (oWebApiCalls.UpdateFarmerFeed(GlobalDataSource.FarmerFeedData))
                         {
@@ -101,9 +97,10 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
                     }
                     else
                     {
-                        GlobalDataSource.FarmerFeedData = GrabData();
-                        if (oWebApiCalls.InsertFarmerFeed(GlobalDataSource.FarmerFeedData))
+                        FarmerFeed oFarmerFeed = GrabData();
+                        if (oWebApiCalls.InsertFarmerFeed(oFarmerFeed))
                         {
+                            GlobalDataSource.FarmerFeedData = oFarmerFeed;
                             oWebApiCalls.ExecSecondaryMetrics();
                             ShowMessage("Success", "Inserted Successfully!");
                         }

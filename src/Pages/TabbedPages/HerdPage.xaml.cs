@@ -147,12 +147,13 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
                     }
                     else
                     {
-                        // After this the cache is non-null, so a later save on this page takes the
-                        // update path even if the insert failed.
-                        GlobalDataSource.FarmerHerdData = GrabData();
+                        // The cache is set only once the insert succeeds, so a failed insert is
+                        // tried again as an insert.
+                        FarmerHerd oFarmerHerd = GrabData();
 
-                        if (oWebApiCalls.InsertFarmerHerd(GlobalDataSource.FarmerHerdData))
+                        if (oWebApiCalls.InsertFarmerHerd(oFarmerHerd))
                         {
+                            GlobalDataSource.FarmerHerdData = oFarmerHerd;
                             oWebApiCalls.ExecSecondaryMetrics();
                             ShowMessage("Success", "Inserted Successfully!");
                         }

@@ -47,11 +47,10 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
                 FarmerIncome data = GlobalDataSource.FarmerIncomeData;
                 if (data != null)
                 {
-                    // "N0" adds group separators and rounds to whole numbers, e.g. 12345.6 shows
-                    // as "12,346"; GrabData later parses this text back into a decimal.
-                    txtMilk.Text = Convert.ToDecimal(string.IsNullOrEmpty(data.MilkIncome.ToString()) ? "0" : data.MilkIncome.ToString()).ToString("N0");
-                    txtStock.Text = Convert.ToDecimal(string.IsNullOrEmpty(data.StockIncome.ToString()) ? "0" : data.StockIncome.ToString()).ToString("N0");
-                    txtOther.Text = Convert.ToDecimal(string.IsNullOrEmpty(data.OtherIncome.ToString()) ? "0" : data.OtherIncome.ToString()).ToString("N0");
+                    // Shown as stored, as GrabData later parses this text back into a decimal.
+                    txtMilk.Text = Convert.ToDecimal(string.IsNullOrEmpty(data.MilkIncome.ToString()) ? "0" : data.MilkIncome.ToString()).ToString();
+                    txtStock.Text = Convert.ToDecimal(string.IsNullOrEmpty(data.StockIncome.ToString()) ? "0" : data.StockIncome.ToString()).ToString();
+                    txtOther.Text = Convert.ToDecimal(string.IsNullOrEmpty(data.OtherIncome.ToString()) ? "0" : data.OtherIncome.ToString()).ToString();
                 }
             }
             else
@@ -102,8 +101,8 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
                     // are updated rather than inserted.
                     if (GlobalDataSource.FarmerIncomeData != null)
                     {
-                        // The cache is replaced before the call, so on a failed update or insert
-                        // it still holds the new, unsaved figures.
+                        // The cache is replaced before the call, so on a failed update it still
+                        // holds the new, unsaved figures.
                         GlobalDataSource.FarmerIncomeData = GrabData();
                         if (oWebApiCalls.UpdateFarmerIncome(GlobalDataSource.FarmerIncomeData))
                         {
@@ -117,9 +116,10 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
                     }
                     else
                     {
-                        GlobalDataSource.FarmerIncomeData = GrabData();
-                        if (oWebApiCalls.InsertFarmerIncome(GlobalDataSource.FarmerIncomeData))
+                        FarmerIncome oFarmerIncome = GrabData();
+                        if (oWebApiCalls.InsertFarmerIncome(oFarmerIncome))
                         {
+                            GlobalDataSource.FarmerIncomeData = oFarmerIncome;
                             oWebApiCalls.ExecSecondaryMetrics();
                             ShowMessage("Success", "Inserted Successfully!");
                         }

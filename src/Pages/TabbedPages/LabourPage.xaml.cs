@@ -43,16 +43,14 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
 
                 if (dt != null)
                 {
-                    // "N0" rounds to whole units and adds group separators for the current
-                    // culture, so 1234.56 shows as "1,235". The fractional part is lost on the
-                    // next save.
-                    txtBankRePayments.Text = Convert.ToDecimal(string.IsNullOrEmpty(dt.BankRePayments.ToString()) ? "0" : dt.BankRePayments.ToString()).ToString("N0");
-                    txtCapitalExpendture.Text = Convert.ToDecimal(string.IsNullOrEmpty(dt.CapitalExpendture.ToString()) ? "0" : dt.CapitalExpendture.ToString()).ToString("N0");
-                    txtInsurance.Text = Convert.ToDecimal(string.IsNullOrEmpty(dt.Insurance.ToString()) ? "0" : dt.Insurance.ToString()).ToString("N0");
-                    txtLandRentalCost.Text = Convert.ToDecimal(string.IsNullOrEmpty(dt.LandRentalCost.ToString()) ? "0" : dt.LandRentalCost.ToString()).ToString("N0");
-                    txtOwnerLabourValue.Text = Convert.ToDecimal(string.IsNullOrEmpty(dt.OwnerLabourValue.ToString()) ? "0" : dt.OwnerLabourValue.ToString()).ToString("N0");
-                    txtPaidLabour.Text = Convert.ToDecimal(string.IsNullOrEmpty(dt.PaidLabour.ToString()) ? "0" : dt.PaidLabour.ToString()).ToString("N0");
-                    txtOther.Text = Convert.ToDecimal(string.IsNullOrEmpty(dt.OtherLabour.ToString()) ? "0" : dt.OtherLabour.ToString()).ToString("N0");
+                    // Shown as stored, so the next save keeps the fractional part.
+                    txtBankRePayments.Text = Convert.ToDecimal(string.IsNullOrEmpty(dt.BankRePayments.ToString()) ? "0" : dt.BankRePayments.ToString()).ToString();
+                    txtCapitalExpendture.Text = Convert.ToDecimal(string.IsNullOrEmpty(dt.CapitalExpendture.ToString()) ? "0" : dt.CapitalExpendture.ToString()).ToString();
+                    txtInsurance.Text = Convert.ToDecimal(string.IsNullOrEmpty(dt.Insurance.ToString()) ? "0" : dt.Insurance.ToString()).ToString();
+                    txtLandRentalCost.Text = Convert.ToDecimal(string.IsNullOrEmpty(dt.LandRentalCost.ToString()) ? "0" : dt.LandRentalCost.ToString()).ToString();
+                    txtOwnerLabourValue.Text = Convert.ToDecimal(string.IsNullOrEmpty(dt.OwnerLabourValue.ToString()) ? "0" : dt.OwnerLabourValue.ToString()).ToString();
+                    txtPaidLabour.Text = Convert.ToDecimal(string.IsNullOrEmpty(dt.PaidLabour.ToString()) ? "0" : dt.PaidLabour.ToString()).ToString();
+                    txtOther.Text = Convert.ToDecimal(string.IsNullOrEmpty(dt.OtherLabour.ToString()) ? "0" : dt.OtherLabour.ToString()).ToString();
                 }
             }
             else
@@ -91,11 +89,12 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
                     }
                     else
                     {
-                        // After this assignment the cache is no longer null, so any later save
-                        // takes the update path even if this insert failed.
-                        GlobalDataSource.LabourAllocationData = GrabData();
-                        if (oWebApiCalls.InsertLabourFinance(GlobalDataSource.LabourAllocationData))
+                        // The cache is set only once the insert succeeds, so a failed insert is
+                        // tried again as an insert.
+                        LabourFinance oLabourFinance = GrabData();
+                        if (oWebApiCalls.InsertLabourFinance(oLabourFinance))
                         {
+                            GlobalDataSource.LabourAllocationData = oLabourFinance;
                             oWebApiCalls.ExecSecondaryMetrics();
                             ShowMessage("Success", "Inserted Successfully!");
                         }

@@ -32,11 +32,11 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
             var data = GlobalDataSource.FarmerMasterData;
             if (data != null)
             {
-                // "N0" rounds to whole numbers and adds the current culture's group separators.
-                txtLeased.Text = Convert.ToDecimal(string.IsNullOrEmpty(data.LandLeased.ToString()) ? "0" : data.LandLeased.ToString()).ToString("N0");
-                txtOwned.Text = Convert.ToDecimal(string.IsNullOrEmpty(data.LandOwned.ToString()) ? "0" : data.LandOwned.ToString()).ToString("N0");
+                // Shown as stored, as GrabData parses these texts back on save.
+                txtLeased.Text = Convert.ToDecimal(string.IsNullOrEmpty(data.LandLeased.ToString()) ? "0" : data.LandLeased.ToString()).ToString();
+                txtOwned.Text = Convert.ToDecimal(string.IsNullOrEmpty(data.LandOwned.ToString()) ? "0" : data.LandOwned.ToString()).ToString();
                 decimal total = Convert.ToDecimal(string.IsNullOrEmpty(data.LandLeased.ToString()) ? "0" : data.LandLeased.ToString()) + Convert.ToDecimal(string.IsNullOrEmpty(data.LandOwned.ToString()) ? "0" : data.LandOwned.ToString());
-                txtTotal.Text = total.ToString("N0");
+                txtTotal.Text = total.ToString();
             }
         }
         private void txtOwned_TextChanged(object sender, EventArgs e)
@@ -52,11 +52,18 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
         {
             // An empty or null entry counts as zero. Because GetData sets the Text of both
             // entries, it also runs this method through TextChanged.
-            decimal total = Convert.ToDecimal(txtLeased.Text == null || txtLeased.Text == string.Empty ? "0" : txtLeased.Text) +
-            Convert.ToDecimal(txtOwned.Text == null || txtOwned.Text == string.Empty ? "0" : txtOwned.Text);
-            // The running total is shown as the plain decimal sum, without the "N0" formatting
-            // GetData uses.
-            txtTotal.Text = total.ToString();
+            // Text that is not a number yet, such as a lone "-", is shown as an alert.
+            try
+            {
+                decimal total = Convert.ToDecimal(txtLeased.Text == null || txtLeased.Text == string.Empty ? "0" : txtLeased.Text) +
+                Convert.ToDecimal(txtOwned.Text == null || txtOwned.Text == string.Empty ? "0" : txtOwned.Text);
+                // The running total is shown as the plain decimal sum.
+                txtTotal.Text = total.ToString();
+            }
+            catch (Exception ex)
+            {
+                ShowMessage("Device says", ex.Message);
+            }
         }
 
         private async void btnSave_Clicked(object sender, EventArgs e)
@@ -92,10 +99,11 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
                     }
                     else
                     {
-                        GlobalDataSource.FarmerMasterData = GrabData();
+                        FarmerMaster oFarmerMaster = GrabData();
 
-                        if (oWebApiCalls.InsertFarmerMaster(GlobalDataSource.FarmerMasterData))
+                        if (oWebApiCalls.InsertFarmerMaster(oFarmerMaster))
                         {
+                            GlobalDataSource.FarmerMasterData = oFarmerMaster;
                             oWebApiCalls.ExecSecondaryMetrics();
                             ShowMessage("Success", "Inserted Successfully!");
                         }

@@ -10,7 +10,7 @@ using Plugin.Connectivity;
 namespace DairyDevelopmentApp.Pages.TabbedPages.ChartsTabs
 {
     /// <summary>
-    /// Report page that charts monthly profit or loss as one line series, built in code and only
+    /// Report page that charts cumulative profit or loss as one line series, built in code and only
     /// once the server answers.
     /// </summary>
     public class CPL : ContentPage
@@ -70,7 +70,7 @@ namespace DairyDevelopmentApp.Pages.TabbedPages.ChartsTabs
                     ItemsSource = data.Data1,
                     XBindingPath = "Month",
                     YBindingPath = "Data1",
-                    Label = "Monthly Profit / Loss",
+                    Label = "Cumulative Profit / Loss",
                     DataMarker = new ChartDataMarker()
                     {
                         ShowLabel = false
@@ -91,7 +91,7 @@ namespace DairyDevelopmentApp.Pages.TabbedPages.ChartsTabs
                 ChartZoomPanBehavior zoomPanBehavior = new ChartZoomPanBehavior();
                 zoomPanBehavior.EnableSelectionZooming = true;
                 SfChart chart = new SfChart();
-                chart.Title.Text = "Monthly Profit";
+                chart.Title.Text = "Cumulative Profit/Loss";
                 chart.PrimaryAxis = xAxis;
                 chart.SecondaryAxis = yAxis;
                 chart.Legend = new ChartLegend();

@@ -17,10 +17,9 @@ namespace DairyDevelopmentApp.Pages.TabbedPages.ChartsTabs
     {
         private string lblYear = DateTime.Today.Year.ToString();
         /// <summary>
-        /// The month name comes from the current culture, while GetMonthNo matches only English
-        /// names, so on another culture the starting month maps to 0.
+        /// The month name is the English one, as GetMonthNo matches only English names.
         /// </summary>
-        private string lblMonth = CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(DateTime.Today.Month).ToString();
+        private string lblMonth = CultureInfo.InvariantCulture.DateTimeFormat.GetMonthName(DateTime.Today.Month).ToString();
 
         private WebApiCalls oWebApiCalls = new WebApiCalls();
 
@@ -274,10 +273,9 @@ namespace DairyDevelopmentApp.Pages.TabbedPages.ChartsTabs
 
                         lblYear = lblYear == "0" ? DateTime.Today.Year.ToString() : lblYear;
 
-                        string lblNewMonth = await DisplayActionSheet("Month", "Cancel", null, Month);
+                        string lblNewMonth = await DisplayActionSheet("Month", "Cancel", null, Month) ?? "Cancel";
                         // Example: pick March, then Cancel the next time and lblMonth goes back to
-                        // March. A null answer throws on ToString, and the catch then shows it as
-                        // an alert.
+                        // March. A dismissed sheet counts as Cancel.
                         lblMonth = lblNewMonth.ToString() == "Cancel" ? (StaticMonth == string.Empty ? lblMonth : StaticMonth) : lblNewMonth.ToString();
                         GlobalValues.SelectedMonth = GetMonthNo(lblMonth);
                         StaticMonth = lblNewMonth.ToString() == "Cancel" || lblNewMonth.ToString() == string.Empty ? lblMonth : lblNewMonth.ToString();

@@ -177,15 +177,14 @@ namespace DairyDevelopmentApp.Pages.TabbedPages.ChartsTabs
                     ShowMessage("No Connection", "Please Connect to the Internet");
                 }
 
-                // If anything throws before this line, the catch shows an alert but this popup is
-                // left open.
                 await PopupNavigation.RemovePageAsync(pgLoadingPage);
             }
             catch (Exception ex)
             {
                 // Every error, including a failed data load inside the chart model, reaches the
-                // user as a "Device says" alert.
+                // user as a "Device says" alert, and the popup is removed.
                 ShowMessage("Device says", ex.Message);
+                await PopupNavigation.RemovePageAsync(pgLoadingPage);
             }
         }
 
