@@ -1,12 +1,12 @@
 namespace __livexaml {
-    internal class a9 {
+    internal class ReflectedUdpClient {
         private System.Reflection.MethodInfo beginReceiveMethod;
         private System.Reflection.MethodInfo endReceiveMethod;
         public object Object {
             get;
             private set;
         }
-        public a9(int port) {
+        public ReflectedUdpClient(int port) {
             System.Type udpClientType = S.FindType("System.Net.Sockets.UdpClient");
             System.Reflection.ConstructorInfo constructor = S.GetConstructor(udpClientType, new System.Type[]{typeof(int)});
             System.Type endPointType = S.FindType("System.Net.IPEndPoint");
