@@ -1,5 +1,5 @@
 namespace __livexaml {
-    internal static class S {
+    internal static class TypeLookup {
         public static System.Type FindType(string fullName) {
             foreach (var assembly in System.AppDomain.CurrentDomain.GetAssemblies()) {
                 var type = assembly.GetType(fullName);

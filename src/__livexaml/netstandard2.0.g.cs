@@ -7,9 +7,9 @@ namespace __livexaml {
             private set;
         }
         public ReflectedUdpClient(int port) {
-            System.Type udpClientType = S.FindType("System.Net.Sockets.UdpClient");
-            System.Reflection.ConstructorInfo constructor = S.GetConstructor(udpClientType, new System.Type[]{typeof(int)});
-            System.Type endPointType = S.FindType("System.Net.IPEndPoint");
+            System.Type udpClientType = TypeLookup.FindType("System.Net.Sockets.UdpClient");
+            System.Reflection.ConstructorInfo constructor = TypeLookup.GetConstructor(udpClientType, new System.Type[]{typeof(int)});
+            System.Type endPointType = TypeLookup.FindType("System.Net.IPEndPoint");
             beginReceiveMethod = Y.GetMethod(udpClientType, "BeginReceive", true, new System.Type[]{typeof(System.AsyncCallback), typeof(object)});
             endReceiveMethod = Y.GetMethod(udpClientType, "EndReceive", true, new System.Type[]{typeof(System.IAsyncResult), endPointType.MakeByRefType()});
             Object = constructor.Invoke(new object[]{port});
