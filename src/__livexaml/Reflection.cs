@@ -13,7 +13,7 @@ namespace __livexaml {
             return type.GetConstructor(parameterTypes);
         }
     }
-    internal static class Y {
+    internal static class MethodLookup {
         public static System.Reflection.MethodInfo GetMethod(System.Type type, string name, bool isPublic, System.Type[] parameterTypes) {
             var visibility = isPublic ? System.Reflection.BindingFlags.Public : System.Reflection.BindingFlags.NonPublic;
             return type.GetMethod(name, visibility | System.Reflection.BindingFlags.Instance, null, parameterTypes, null);

@@ -10,8 +10,8 @@ namespace __livexaml {
             System.Type udpClientType = TypeLookup.FindType("System.Net.Sockets.UdpClient");
             System.Reflection.ConstructorInfo constructor = TypeLookup.GetConstructor(udpClientType, new System.Type[]{typeof(int)});
             System.Type endPointType = TypeLookup.FindType("System.Net.IPEndPoint");
-            beginReceiveMethod = Y.GetMethod(udpClientType, "BeginReceive", true, new System.Type[]{typeof(System.AsyncCallback), typeof(object)});
-            endReceiveMethod = Y.GetMethod(udpClientType, "EndReceive", true, new System.Type[]{typeof(System.IAsyncResult), endPointType.MakeByRefType()});
+            beginReceiveMethod = MethodLookup.GetMethod(udpClientType, "BeginReceive", true, new System.Type[]{typeof(System.AsyncCallback), typeof(object)});
+            endReceiveMethod = MethodLookup.GetMethod(udpClientType, "EndReceive", true, new System.Type[]{typeof(System.IAsyncResult), endPointType.MakeByRefType()});
             Object = constructor.Invoke(new object[]{port});
         }
         public void BeginReceive(System.AsyncCallback callback, object state) {
