@@ -11,22 +11,22 @@ namespace DairyDevelopmentApp.Common
     {
         public void UpdateDataSource()
         {
-            GlobalDataSource.FarmerExpenseData = GetFarmerExpenseAsync();
-            GlobalDataSource.FarmerFeedData = GetFarmerFeedAsync();
-            GlobalDataSource.FarmerHerdData = GetFarmerHerdAsync();
-            GlobalDataSource.FarmerIncomeData = GetFarmerIncomeAsync();
-            GlobalDataSource.FarmerMasterData = GetFarmerMasterAsync();
-            GlobalDataSource.LabourAllocationData = GetLabourAllocationAsync();
+            GlobalDataSource.FarmerExpenseData = GetFarmerExpense();
+            GlobalDataSource.FarmerFeedData = GetFarmerFeed();
+            GlobalDataSource.FarmerHerdData = GetFarmerHerd();
+            GlobalDataSource.FarmerIncomeData = GetFarmerIncome();
+            GlobalDataSource.FarmerMasterData = GetFarmerMaster();
+            GlobalDataSource.LabourAllocationData = GetLabourAllocation();
         }
         public void TotalUpdateDataSource()
         {
-            GlobalDataSource.FarmerExpenseData = GetTotalFarmerExpenseAsync();
-            GlobalDataSource.FarmerFeedData = GetTotalFarmerFeedAsync();
-            GlobalDataSource.FarmerHerdData = GetTotalFarmerHerdAsync();
-            GlobalDataSource.FarmerIncomeData = GetTotalFarmerIncomeAsync();
-            GlobalDataSource.FarmerMasterData = GetTotalFarmerMasterAsync();
-            GlobalDataSource.LabourAllocationData = GetTotalLabourFinanceAsync();
-            GlobalDataSource.SecondaryMetricsData = GetTotalSecondaryMetricsAsync();
+            GlobalDataSource.FarmerExpenseData = GetTotalFarmerExpense();
+            GlobalDataSource.FarmerFeedData = GetTotalFarmerFeed();
+            GlobalDataSource.FarmerHerdData = GetTotalFarmerHerd();
+            GlobalDataSource.FarmerIncomeData = GetTotalFarmerIncome();
+            GlobalDataSource.FarmerMasterData = GetTotalFarmerMaster();
+            GlobalDataSource.LabourAllocationData = GetTotalLabourFinance();
+            GlobalDataSource.SecondaryMetricsData = GetTotalSecondaryMetrics();
         }
 
 
@@ -148,7 +148,7 @@ namespace DairyDevelopmentApp.Common
             }
         }
 
-        private FarmerExpense GetFarmerExpenseAsync()
+        private FarmerExpense GetFarmerExpense()
         {
             try
             {
@@ -174,7 +174,7 @@ namespace DairyDevelopmentApp.Common
             }
         }
 
-        private FarmerFeed GetFarmerFeedAsync()
+        private FarmerFeed GetFarmerFeed()
         {
             try
             {
@@ -231,7 +231,7 @@ namespace DairyDevelopmentApp.Common
             return result;
         }
 
-        private FarmerHerd GetFarmerHerdAsync()
+        private FarmerHerd GetFarmerHerd()
         {
             try
             {
@@ -257,7 +257,7 @@ namespace DairyDevelopmentApp.Common
             }
         }
 
-        private FarmerIncome GetFarmerIncomeAsync()
+        private FarmerIncome GetFarmerIncome()
         {
             try
             {
@@ -283,7 +283,7 @@ namespace DairyDevelopmentApp.Common
             }
         }
 
-        private FarmerMaster GetFarmerMasterAsync()
+        private FarmerMaster GetFarmerMaster()
         {
             try
             {
@@ -309,7 +309,7 @@ namespace DairyDevelopmentApp.Common
             }
         }
 
-        private LabourFinance GetLabourAllocationAsync()
+        private LabourFinance GetLabourAllocation()
         {
             try
             {
@@ -413,7 +413,7 @@ namespace DairyDevelopmentApp.Common
             }
         }
 
-        private FarmerExpense GetTotalFarmerExpenseAsync()
+        private FarmerExpense GetTotalFarmerExpense()
         {
             try
             {
@@ -439,7 +439,7 @@ namespace DairyDevelopmentApp.Common
             }
         }
 
-        private FarmerFeed GetTotalFarmerFeedAsync()
+        private FarmerFeed GetTotalFarmerFeed()
         {
             try
             {
@@ -465,7 +465,7 @@ namespace DairyDevelopmentApp.Common
             }
         }
 
-        private FarmerHerd GetTotalFarmerHerdAsync()
+        private FarmerHerd GetTotalFarmerHerd()
         {
             try
             {
@@ -491,7 +491,7 @@ namespace DairyDevelopmentApp.Common
             }
         }
 
-        private FarmerIncome GetTotalFarmerIncomeAsync()
+        private FarmerIncome GetTotalFarmerIncome()
         {
             try
             {
@@ -517,7 +517,7 @@ namespace DairyDevelopmentApp.Common
             }
         }
 
-        private FarmerMaster GetTotalFarmerMasterAsync()
+        private FarmerMaster GetTotalFarmerMaster()
         {
             try
             {
@@ -543,7 +543,7 @@ namespace DairyDevelopmentApp.Common
             }
         }
 
-        private LabourFinance GetTotalLabourFinanceAsync()
+        private LabourFinance GetTotalLabourFinance()
         {
             try
             {
@@ -569,7 +569,7 @@ namespace DairyDevelopmentApp.Common
             }
         }
 
-        private SecondaryMetrics GetTotalSecondaryMetricsAsync()
+        private SecondaryMetrics GetTotalSecondaryMetrics()
         {
             try
             {
