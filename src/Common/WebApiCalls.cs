@@ -339,7 +339,7 @@ namespace DairyDevelopmentApp.Common
         {
             try
             {
-                List<string> lComments = new List<string>();
+                List<string> lYears = new List<string>();
                 using (var httpClient = new HttpClient())
                 {
 
@@ -350,11 +350,11 @@ namespace DairyDevelopmentApp.Common
                     {
                         if (response.IsSuccessStatusCode)
                         {
-                            lComments = JsonConvert.DeserializeObject<List<string>>(response.Content.ReadAsStringAsync().Result);
+                            lYears = JsonConvert.DeserializeObject<List<string>>(response.Content.ReadAsStringAsync().Result);
                         }
                     }
                 }
-                return lComments;
+                return lYears;
             }
             catch (Exception ex)
             {
@@ -366,7 +366,7 @@ namespace DairyDevelopmentApp.Common
         {
             try
             {
-                List<Suppliers> lComments = new List<Suppliers>();
+                List<Suppliers> lSuppliers = new List<Suppliers>();
                 using (var httpClient = new HttpClient())
                 {
                     var url = "Supplier/GetSuppliers?companyId=" + GlobalValues.CompanyId;
@@ -376,11 +376,11 @@ namespace DairyDevelopmentApp.Common
                     {
                         if (response.IsSuccessStatusCode)
                         {
-                            lComments = JsonConvert.DeserializeObject<List<Suppliers>>(response.Content.ReadAsStringAsync().Result);
+                            lSuppliers = JsonConvert.DeserializeObject<List<Suppliers>>(response.Content.ReadAsStringAsync().Result);
                         }
                     }
                 }
-                return lComments;
+                return lSuppliers;
             }
             catch (Exception ex)
             {
