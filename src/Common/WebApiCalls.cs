@@ -1486,7 +1486,7 @@ namespace DairyDevelopmentApp.Common
         {
             try
             {
-                string farmerExpense = string.Empty;
+                string result = string.Empty;
                 using (var httpClient = new HttpClient())
                 {
                     var url = "TokenTest/Authorize";
@@ -1496,11 +1496,11 @@ namespace DairyDevelopmentApp.Common
                     {
                         if (response.IsSuccessStatusCode)
                         {
-                            farmerExpense = JsonConvert.DeserializeObject<string>(response.Content.ReadAsStringAsync().Result);
+                            result = JsonConvert.DeserializeObject<string>(response.Content.ReadAsStringAsync().Result);
                         }
                     }
                 }
-                return farmerExpense;
+                return result;
             }
             catch (Exception ex)
             {
