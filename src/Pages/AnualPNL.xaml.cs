@@ -37,8 +37,8 @@ namespace DairyDevelopmentApp.Pages
 				await PopupNavigation.PushAsync(loadingPage, true);
 				// Both a device connection and a reply from the token host on port 80 within 5000
 				// ms are required before any data is fetched.
-				bool val = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
-				if (CrossConnectivity.Current.IsConnected && val != false)
+				bool isReachable = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
+				if (CrossConnectivity.Current.IsConnected && isReachable != false)
 				{
 					// The toolbar is rebuilt on every load so the year item shows the current
 					// lblYear.
@@ -215,8 +215,8 @@ namespace DairyDevelopmentApp.Pages
 			try
 			{
 				await PopupNavigation.PushAsync(loadingPage, true);
-				bool val = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
-				if (CrossConnectivity.Current.IsConnected && val != false)
+				bool isReachable = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
+				if (CrossConnectivity.Current.IsConnected && isReachable != false)
 				{
 					List<string> items = new List<string>();
 					items = oWebApiCalls.GetYears();

@@ -67,10 +67,10 @@ namespace DairyDevelopmentApp.Pages
             {
                 // Probes port 80 of the token host with a 5000 ms timeout, so the handler may wait
                 // up to five seconds before any feedback.
-                bool wifiReachable = await CrossConnectivity.Current.IsRemoteReachable(Common.GlobalValues.BaseTokenUrl, 80, 5000);
+                bool isReachable = await CrossConnectivity.Current.IsRemoteReachable(Common.GlobalValues.BaseTokenUrl, 80, 5000);
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    if (wifiReachable)
+                    if (isReachable)
                     {
                         await PopupNavigation.PushAsync(loadingPage, true);
                         List<string> listYear = new List<string>();
@@ -128,10 +128,10 @@ namespace DairyDevelopmentApp.Pages
             LoadingPopupPage loadingPage = new LoadingPopupPage();
             try
             {
-                bool wifiReachable = await CrossConnectivity.Current.IsRemoteReachable(Common.GlobalValues.BaseTokenUrl, 80, 5000);
+                bool isReachable = await CrossConnectivity.Current.IsRemoteReachable(Common.GlobalValues.BaseTokenUrl, 80, 5000);
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    if (wifiReachable)
+                    if (isReachable)
                     {
                         var action = await DisplayActionSheet("Month", "Cancel", null, Month);
                         var setMonth = action == "Cancel" || action == null ? StaticMonth == string.Empty ? lblMonth : StaticMonth : action;

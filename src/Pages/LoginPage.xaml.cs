@@ -109,8 +109,8 @@ namespace DairyDevelopmentApp.Pages
 
         private async void GetMailData()
         {
-            bool wifi = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
-            if (CrossConnectivity.Current.IsConnected && wifi != false)
+            bool isReachable = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
+            if (CrossConnectivity.Current.IsConnected && isReachable != false)
             {
                 MailData oMailData = new MailData();
                 oMailData = oWebApiCalls.GetMailData(0);

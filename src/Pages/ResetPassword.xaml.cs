@@ -68,11 +68,11 @@ namespace DairyDevelopmentApp.Pages
             {
                 TokenModel tokenModel;
                 UserViewModel AuthResult;
-                var addressCloud = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
+                var isReachable = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
 
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    if (addressCloud == true)
+                    if (isReachable == true)
                     {
                         tokenModel = oWebApiCalls.GetToken();
                         GlobalValues.Token = tokenModel.access_token;
@@ -116,11 +116,11 @@ namespace DairyDevelopmentApp.Pages
             try
             {
                 await PopupNavigation.PushAsync(loadingPage);
-                var addressCloud = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
+                var isReachable = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
                 User model = new User();
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    if (addressCloud == true)
+                    if (isReachable == true)
                     {
                         switch (GlobalValues.PasswordResetMode)
                         {

@@ -30,9 +30,9 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
         }
         private async Task GetData()
         {
-            var ns = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable(
+            var isReachable = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable(
                 GlobalValues.BaseTokenUrl);
-            if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected && ns)
+            if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected && isReachable)
             {
                 // Filled only when cached expense data exists; when it is null, the entries keep
                 // whatever they already hold.
@@ -60,9 +60,9 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
         private async void btnSave_Clicked(object sender, EventArgs e)        {
             LoadingPopupPage loadingPage = new LoadingPopupPage();
             await PopupNavigation.PushAsync(loadingPage, true);
-            var ns = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable(
+            var isReachable = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable(
                     GlobalValues.BaseTokenUrl);
-            if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected && ns)
+            if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected && isReachable)
             {
                 try
                 {

@@ -41,8 +41,8 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
 
             // Both checks are required: IsConnected only reports a network, while this probes port
             // 80 of the token host with a 5000 ms timeout.
-            var IsRemoteReachable = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
-            if (CrossConnectivity.Current.IsConnected && IsRemoteReachable != false)
+            var isReachable = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
+            if (CrossConnectivity.Current.IsConnected && isReachable != false)
             {
                 FarmerIncome data = GlobalDataSource.FarmerIncomeData;
                 if (data != null)
@@ -92,8 +92,8 @@ namespace DairyDevelopmentApp.Pages.TabbedPages
             LoadingPopupPage loadingPage = new LoadingPopupPage();
             await PopupNavigation.PushAsync(loadingPage);
 
-            var IsRemoteReachable = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
-            if (CrossConnectivity.Current.IsConnected && IsRemoteReachable != false)
+            var isReachable = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
+            if (CrossConnectivity.Current.IsConnected && isReachable != false)
             {
                 try
                 {
