@@ -405,7 +405,7 @@ namespace DairyDevelopmentApp.Pages
 
         private bool SendMail(int code)
         {
-            bool x = false;
+            bool isSent = false;
             try
             {
                 string to = this.txtEmail.Text;
@@ -413,8 +413,8 @@ namespace DairyDevelopmentApp.Pages
                 string subject = "Dairy Farm Email Confirmation";
                 string body = "<h1><center>Email verification!!</center></h1><p>You have selected " + this.txtEmail.Text + " as your <b>Dairy Farm Account</b>. To verify this address belongs to you, enter the code below on the email verification page.</p><p> <b>" + code + " </b></p><p>For further information please contact <a href='https://www.greenfield-apps.example'>Greenfield Apps (Pvt)Ltd.</a> </p><p>❤️ by Greenfield Apps.</p>";
                 SendMail sendMail = new SendMail();
-                x = sendMail.SendMails(code, to, subject, body);
-                if (x)
+                isSent = sendMail.SendMails(code, to, subject, body);
+                if (isSent)
                 {
                     ShowMessage("Successful", "Email verification code was successfully sent, Check your mail.!");
                     Application.Current.MainPage = new CodeConfirmation();
@@ -428,7 +428,7 @@ namespace DairyDevelopmentApp.Pages
             {
                 ShowMessage("Device says", ex.Message);
             }
-            return x;
+            return isSent;
         }
         public async void ShowMessage(string MessageH, string MessagB)
         {
