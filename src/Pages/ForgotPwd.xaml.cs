@@ -117,14 +117,14 @@ namespace DairyDevelopmentApp.Pages
                 if (txtEmail.Text == GlobalValues.supplier.Email)
                 {
 
-                    int PPCode;
+                    int recoveryCode;
                     using (var rng = RandomNumberGenerator.Create())
                     {
                         var bytes = new byte[4];
                         rng.GetBytes(bytes);
-                        PPCode = 111111 + (int)(BitConverter.ToUInt32(bytes, 0) % (999999 - 111111));
+                        recoveryCode = 111111 + (int)(BitConverter.ToUInt32(bytes, 0) % (999999 - 111111));
                     }
-                    GlobalValues.RecoveryCode = PPCode;
+                    GlobalValues.RecoveryCode = recoveryCode;
                     SendMail(GlobalValues.RecoveryCode);
                 }
                 else
