@@ -76,11 +76,11 @@ namespace DairyDevelopmentApp.Pages
 
                     // Throws if GetYears returns an empty list, and the catch shows it. Example: with
                     // "2018","2019" returned, the sheet shows 2018 through 2023.
-                    int a = Convert.ToInt32(listYear[listYear.Count - 1]);
+                    int year = Convert.ToInt32(listYear[listYear.Count - 1]);
                     for (int i = 1; i < 5; i++)
                     {
-                        a = a + 1;
-                        listYear.Add(a.ToString());
+                        year = year + 1;
+                        listYear.Add(year.ToString());
                     }
                     await PopupNavigation.RemovePageAsync(loadingPage, true);
 

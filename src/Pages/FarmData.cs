@@ -77,11 +77,11 @@ namespace DairyDevelopmentApp.Pages
                         listYear = oWebApiCalls.GetYears();
                         // Appends the four years after the last one returned; an empty list throws
                         // here, and the catch shows it. Example: last "2020" adds 2021 to 2024.
-                        int a = Convert.ToInt32(listYear[listYear.Count - 1]);
+                        int year = Convert.ToInt32(listYear[listYear.Count - 1]);
                         for (int i = 1; i < 5; i++)
                         {
-                            a = a + 1;
-                            listYear.Add(a.ToString());
+                            year = year + 1;
+                            listYear.Add(year.ToString());
                         }
 
                         var action = await DisplayActionSheet("Year", "Cancel", null, listYear.ToArray());
