@@ -193,7 +193,7 @@ namespace DairyDevelopmentApp.Pages
 				};
 				var item1 = new ToolbarItem
 				{
-					Text = (string)lblYear,
+					Text = lblYear,
 					Priority = 0,
 					Order = ToolbarItemOrder.Primary
 				};

@@ -87,7 +87,7 @@ namespace DairyDevelopmentApp.Pages
                                                                 oSuppliers.CompanyId = GlobalValues.CompanyId;
                                                                 GlobalValues.FarmerId = this.txtSupplierId.Text;
                                                                 oSuppliers.SupplierId = this.txtSupplierId.Text;
-                                                                oSuppliers.Title = Convert.ToInt32(this.ddlTitle.SelectedIndex);
+                                                                oSuppliers.Title = this.ddlTitle.SelectedIndex;
                                                                 oSuppliers.ShortName = this.txtShortName.Text;
                                                                 oSuppliers.LongName = this.txtLongName.Text;
                                                                 oSuppliers.DateOfJoin = DateTime.Now;
