@@ -46,20 +46,13 @@ namespace DairyDevelopmentApp.Pages
 					// The shared GlobalDataSource fields read below are expected to be filled by
 					// this call before any label is set.
 					oWebApiCalls.TotalUpdateDataSource();
-					FarmerExpense farmerExpense = new FarmerExpense();
-					farmerExpense = GlobalDataSource.FarmerExpenseData;
-					FarmerFeed farmerFeed = new FarmerFeed();
-					farmerFeed = GlobalDataSource.FarmerFeedData;
-					FarmerHerd farmerHerd = new FarmerHerd();
-					farmerHerd = GlobalDataSource.FarmerHerdData;
-					FarmerIncome farmerIncome = new FarmerIncome();
-					farmerIncome = GlobalDataSource.FarmerIncomeData;
-					FarmerMaster farmerMaster = new FarmerMaster();
-					farmerMaster = GlobalDataSource.FarmerMasterData;
-					LabourFinance labourFinance = new LabourFinance();
-					labourFinance = GlobalDataSource.LabourAllocationData;
-					SecondaryMetrics secondaryMetrics = new SecondaryMetrics();
-					secondaryMetrics = GlobalDataSource.SecondaryMetricsData;
+					FarmerExpense farmerExpense = GlobalDataSource.FarmerExpenseData;
+					FarmerFeed farmerFeed = GlobalDataSource.FarmerFeedData;
+					FarmerHerd farmerHerd = GlobalDataSource.FarmerHerdData;
+					FarmerIncome farmerIncome = GlobalDataSource.FarmerIncomeData;
+					FarmerMaster farmerMaster = GlobalDataSource.FarmerMasterData;
+					LabourFinance labourFinance = GlobalDataSource.LabourAllocationData;
+					SecondaryMetrics secondaryMetrics = GlobalDataSource.SecondaryMetricsData;
 
 					lblNoCalvesBorn.Text=string.IsNullOrEmpty(farmerHerd.CalvesBorn.ToString()) ? "0.0" : farmerHerd.CalvesBorn.ToString();
 					lblLitres.Text=string.IsNullOrEmpty(farmerHerd.MonthlyMilkVolume.ToString()) ? "0.0" : farmerHerd.MonthlyMilkVolume.ToString();
@@ -218,8 +211,7 @@ namespace DairyDevelopmentApp.Pages
 				bool isReachable = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
 				if (CrossConnectivity.Current.IsConnected && isReachable != false)
 				{
-					List<string> items = new List<string>();
-					items = oWebApiCalls.GetYears();
+					List<string> items = oWebApiCalls.GetYears();
 					// The last entry returned by GetYears is taken as the base year, then four
 					// following years are appended; e.g. a last year of 2020 adds 2021 to 2024. An
 					// empty list throws here, and the catch shows it.

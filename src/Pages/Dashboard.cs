@@ -69,8 +69,7 @@ namespace DairyDevelopmentApp.Pages
                 {
                     await PopupNavigation.PushAsync(loadingPage, true);
 
-                    List<string> listYear = new List<string>();
-                    listYear = oWebApiCalls.GetYears();
+                    List<string> listYear = oWebApiCalls.GetYears();
                     await PopupNavigation.RemovePageAsync(loadingPage, true);
                     await PopupNavigation.PushAsync(loadingPage, true);
 

@@ -73,8 +73,7 @@ namespace DairyDevelopmentApp.Pages
                     if (isReachable)
                     {
                         await PopupNavigation.PushAsync(loadingPage, true);
-                        List<string> listYear = new List<string>();
-                        listYear = oWebApiCalls.GetYears();
+                        List<string> listYear = oWebApiCalls.GetYears();
                         // Appends the four years after the last one returned; an empty list throws
                         // here, and the catch shows it. Example: last "2020" adds 2021 to 2024.
                         int year = Convert.ToInt32(listYear[listYear.Count - 1]);

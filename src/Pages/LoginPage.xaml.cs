@@ -112,8 +112,7 @@ namespace DairyDevelopmentApp.Pages
             bool isReachable = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
             if (CrossConnectivity.Current.IsConnected && isReachable != false)
             {
-                MailData oMailData = new MailData();
-                oMailData = oWebApiCalls.GetMailData(0);
+                MailData oMailData = oWebApiCalls.GetMailData(0);
                 GlobalValues.FROM = oMailData.FROM;
                 GlobalValues.FROMNAME = oMailData.FROMNAME;
                 GlobalValues.SMTP_USERNAME = oMailData.SMTP_USERNAME;

@@ -231,8 +231,7 @@ namespace DairyDevelopmentApp.Pages
             try
             {
                 await PopupNavigation.PushAsync(loadingPage, true);
-                List<PickerDTO> pickerDTO = new List<PickerDTO>();
-                pickerDTO = oCommon.PickerDataBind(typeof(Title));
+                List<PickerDTO> pickerDTO = oCommon.PickerDataBind(typeof(Title));
                 foreach (PickerDTO item in pickerDTO)
                 {
                     ddlTitle.Items.Add(item.Text);
