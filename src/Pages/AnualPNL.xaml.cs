@@ -21,7 +21,6 @@ namespace DairyDevelopmentApp.Pages
 		
 		public AnualPNL()
 		{
-			LoadingPopupPage loadingPopupPage = new LoadingPopupPage();
 			// The selected period starts at today's year and month so the first load shows the
 			// current year.
 			GlobalValues.SelectedYear = DateTime.Today.Year;
@@ -191,7 +190,6 @@ namespace DairyDevelopmentApp.Pages
 					Order = ToolbarItemOrder.Primary
 				};
 				item1.Clicked += Item1_ClickedAsync;
-				var newItem = new ToolbarItem();
 				ToolbarItems.Remove(item1);
 				ToolbarItems.Add(filter);
 				ToolbarItems.Add(item1);

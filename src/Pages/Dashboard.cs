@@ -182,7 +182,6 @@ namespace DairyDevelopmentApp.Pages
                 lblYearstaic.Priority = 0;
                 lblYearstaic.Order = ToolbarItemOrder.Secondary;
                 lblYearstaic.Clicked += Item1_ClickedAsync;
-                ToolbarItem loginUser = new ToolbarItem();
                 ToolbarItems.Remove(lblYearstaic);
                 ToolbarItems.Add(lblPreiod);
                 ToolbarItems.Add(lblYearstaic);

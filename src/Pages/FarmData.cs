@@ -50,7 +50,6 @@ namespace DairyDevelopmentApp.Pages
         /// </summary>
         public FarmData()
         {
-            LoadingPopupPage loadingPage = new LoadingPopupPage();
             Common.GlobalValues.SelectedYear = DateTime.Today.Year;
             Common.GlobalValues.SelectedMonth = DateTime.Today.Month;
             NavigationPages();
@@ -298,7 +297,6 @@ namespace DairyDevelopmentApp.Pages
                 lblMonthstaic.Priority = 1;
                 lblMonthstaic.Order = ToolbarItemOrder.Secondary;
                 lblMonthstaic.Clicked += Item2_ClickedAsync;
-                ToolbarItem loginUser = new ToolbarItem();
                 ToolbarItems.Remove(lblYearstaic);
                 ToolbarItems.Remove(lblMonthstaic);
                 ToolbarItems.Add(lblPreiod);

@@ -62,8 +62,6 @@ namespace DairyDevelopmentApp.Pages
             try
             {
 
-                var loadingPopupPage = new LoadingPopupPage();
-
                 // Probes port 80 on the token host, giving up after 5000 ms.
                 bool isReachable = await CrossConnectivity.Current.IsRemoteReachable(GlobalValues.BaseTokenUrl, 80, 5000);
 

@@ -114,13 +114,6 @@ namespace DairyDevelopmentApp.Pages.TabbedPages.ChartsTabs
                 await PopupNavigation.PushAsync(pgLoadingPage);
                 MonthlyFarmerExpenses chartModel = new MonthlyFarmerExpenses();
                 await PopupNavigation.RemovePageAsync(pgLoadingPage);
-                CategoryAxis pxAxis = new CategoryAxis()
-                {
-                    Title =
-                {
-                    Text = "Month"
-                }
-                };
 
                 // Every slice binds to the same Month and Data1 paths; the four brushes are used
                 // for the slices in turn.

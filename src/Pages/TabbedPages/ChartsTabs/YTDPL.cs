@@ -43,14 +43,6 @@ namespace DairyDevelopmentApp.Pages.TabbedPages.ChartsTabs
 
                 NumericalAxis secondaryAxis = new NumericalAxis();
 
-                // This opposed axis is never assigned to a series or to the chart, so it does not
-                // appear.
-                NumericalAxis yAxis = new NumericalAxis
-                {
-                    OpposedPosition = true,
-                };
-
-
                 LineSeries series1 = new LineSeries()
                 {
                     ItemsSource = data.Data1,
