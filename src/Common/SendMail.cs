@@ -15,25 +15,19 @@ namespace DairyDevelopmentApp.Common
             {
                 String FROM = GlobalValues.FROM;
                 String FROMNAME = GlobalValues.FROMNAME;
-                String TO = oTO;
                 String SMTP_USERNAME = GlobalValues.SMTP_USERNAME;
                 String SMTP_PASSWORD = GlobalValues.SMTP_PASSWORD;
                 String CONFIGSET = GlobalValues.CONFIGSET;
                 String HOST = GlobalValues.HOST;
                 Int32 PORT = GlobalValues.PORT;
 
-                // The subject line of the email
-                String SUBJECT = oSUBJECT;
-
-                // The HTML body of the email
-                String BODY = oBODY;
                 // Create and build a new MailMessage object
                 MailMessage message = new MailMessage();
                 message.IsBodyHtml = true;
                 message.From = new MailAddress(FROM, FROMNAME);
-                message.To.Add(new MailAddress(TO));
-                message.Subject = SUBJECT;
-                message.Body = BODY;
+                message.To.Add(new MailAddress(oTO));
+                message.Subject = oSUBJECT;
+                message.Body = oBODY;
                 message.Priority = MailPriority.High;
 
                 message.Headers.Add("X-SES-CONFIGURATION-SET", CONFIGSET);

@@ -48,11 +48,9 @@ namespace DairyDevelopmentApp.Pages
             {
                 //get desination mail
                 String oTO = GlobalValues.Email;
-                String oSubject = oSUBJECT;
-                String oBody = oBODY;
 
                 SendMail oSendMail = new SendMail();
-                oIsSuccess = oSendMail.SendMails(code, oTO, oSubject, oBody);
+                oIsSuccess = oSendMail.SendMails(code, oTO, oSUBJECT, oBODY);
             }
 
             catch (Exception ex)
