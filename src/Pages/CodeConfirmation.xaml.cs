@@ -22,12 +22,12 @@ namespace DairyDevelopmentApp.Pages
             // Get Screen Mode Value
             switch (GlobalValues.CodeConfirmationMode)
             {
-                case 0:
+                case (int)@enum.CodeConfirmationMode.ForgotPassword:
                     //Forget your password
                     lblCodeHeader.Text = "Account Recovery";
                     txtCode1.Focus();
                     break;
-                case 1:
+                case (int)@enum.CodeConfirmationMode.EmailConfirmation:
                     //Email confirmation
                     lblCodeHeader.Text = "Email Confirmation";
                     txtCode1.Focus();
@@ -76,13 +76,13 @@ namespace DairyDevelopmentApp.Pages
                     lblErrCode.Text = String.Empty;
                     switch (GlobalValues.CodeConfirmationMode)
                     {
-                        case 0:
+                        case (int)@enum.CodeConfirmationMode.ForgotPassword:
                             //if this is from forgot password
                             ShowMessage("Success", "Code Submited!");
                             GlobalValues.PasswordResetMode = 1;
                             Application.Current.MainPage = new ResetPassword();
                             break;
-                        case 1:
+                        case (int)@enum.CodeConfirmationMode.EmailConfirmation:
                             //if this is from email verification
                             if (EmailVerifiedSuccess())
                             {
@@ -267,7 +267,7 @@ namespace DairyDevelopmentApp.Pages
                 await PopupNavigation.PushAsync(loadingPage);
                 switch (GlobalValues.CodeConfirmationMode)
                 {
-                    case 0:
+                    case (int)@enum.CodeConfirmationMode.ForgotPassword:
                         {
                             //Forget your password
                             String email_body;
@@ -286,7 +286,7 @@ namespace DairyDevelopmentApp.Pages
                             await PopupNavigation.RemovePageAsync(loadingPage);
                             break;
                         }
-                    case 1:
+                    case (int)@enum.CodeConfirmationMode.EmailConfirmation:
                         {
                             //Email confirmation
                             String email_body;

@@ -54,7 +54,7 @@ namespace DairyDevelopmentApp.Pages
         async void btnValidate_Clicked(object sender, EventArgs e)
         {
             LoadingPopupPage loadingPage = new LoadingPopupPage();
-            GlobalValues.CodeConfirmationMode = 0;
+            GlobalValues.CodeConfirmationMode = (int)@enum.CodeConfirmationMode.ForgotPassword;
             try
             {
 

@@ -121,7 +121,7 @@ namespace DairyDevelopmentApp.Pages
                                                                 if (SendMail(GlobalValues.RecoveryCode))
                                                                 {
                                                                     ClearData();
-                                                                    GlobalValues.CodeConfirmationMode = 1;
+                                                                    GlobalValues.CodeConfirmationMode = (int)@enum.CodeConfirmationMode.EmailConfirmation;
                                                                     Application.Current.MainPage = new CodeConfirmation();
                                                                 }
                                                                 await PopupNavigation.RemovePageAsync(loadingPage, true);
