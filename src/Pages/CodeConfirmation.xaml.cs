@@ -79,7 +79,7 @@ namespace DairyDevelopmentApp.Pages
                         case (int)@enum.CodeConfirmationMode.ForgotPassword:
                             //if this is from forgot password
                             ShowMessage("Success", "Code Submited!");
-                            GlobalValues.PasswordResetMode = 1;
+                            GlobalValues.PasswordResetMode = (int)@enum.PasswordResetMode.ForgotPassword;
                             Application.Current.MainPage = new ResetPassword();
                             break;
                         case (int)@enum.CodeConfirmationMode.EmailConfirmation:

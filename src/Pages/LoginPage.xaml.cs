@@ -93,7 +93,7 @@ namespace DairyDevelopmentApp.Pages
             };
             LoginVM.PasswordResetPermition += () =>
             {
-                GlobalValues.PasswordResetMode = 0;
+                GlobalValues.PasswordResetMode = (int)@enum.PasswordResetMode.PasswordReset;
                 Application.Current.MainPage = new ResetPassword();
             };
             FarmerId.Completed += delegate

@@ -37,14 +37,14 @@ namespace DairyDevelopmentApp.Pages
             {
                 switch (GlobalValues.PasswordResetMode)
                 {
-                    case 0://use current password to change to new. 
+                    case (int)@enum.PasswordResetMode.PasswordReset://use current password to change to new. 
                         lblCurrentPwd.IsVisible = true;
                         lblErrCurrentPwd.IsVisible = true;
                         txtCurrentPwd.IsVisible = true;
                         btnContinue.IsEnabled = false;
                         btnCancel.IsEnabled = false;
                         break;
-                    case 1://Change or set new password after farmer reg. No need for current password
+                    case (int)@enum.PasswordResetMode.ForgotPassword://Change or set new password after farmer reg. No need for current password
 
                         lblCurrentPwd.IsVisible = false;
                         lblErrCurrentPwd.IsVisible = false;
@@ -124,7 +124,7 @@ namespace DairyDevelopmentApp.Pages
                     {
                         switch (GlobalValues.PasswordResetMode)
                         {
-                            case 0://use current password to change to new. 
+                            case (int)@enum.PasswordResetMode.PasswordReset://use current password to change to new. 
                                 if (!string.IsNullOrEmpty(txtCurrentPwd.Text) && oWebApiCalls.IsUserValid(GlobalValues.FarmerId, txtCurrentPwd.Text).LoginStatus == 8)
                                 {
                                     if (!string.IsNullOrEmpty(txtNewPwd.Text))
@@ -168,7 +168,7 @@ namespace DairyDevelopmentApp.Pages
                                     lblErrCurrentPwd.Text = string.IsNullOrEmpty(txtCurrentPwd.Text) ? "This field required!" : "Incorrect PIN!";
                                 }
                                 break;
-                            case 1://Change or set new password after farmer reg. No need for current password
+                            case (int)@enum.PasswordResetMode.ForgotPassword://Change or set new password after farmer reg. No need for current password
 
                                 model.CompanyId = GlobalValues.CompanyId;
                                 model.FarmerId = GlobalValues.FarmerId;

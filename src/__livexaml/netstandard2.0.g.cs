@@ -167,7 +167,7 @@ namespace DairyDevelopmentApp {
                 var label = new Xamarin.Forms.Label();
                 label.Text = "V" + Xamarin.Forms.DependencyService.Get<IAppVersionAndBuild>().GetVersionNumber();
                 menuList = new System.Collections.Generic.List<DairyDevelopmentApp.ManuItems.MasterPageItems>();
-                Common.GlobalValues.PasswordResetMode = 0;
+                Common.GlobalValues.PasswordResetMode = (int)Common.@enum.PasswordResetMode.PasswordReset;
                 var masterPageItem1 = new DairyDevelopmentApp.ManuItems.MasterPageItems();
                 masterPageItem1.Title = "Dashboard";
                 masterPageItem1.Icon = "ic_Home.png";
