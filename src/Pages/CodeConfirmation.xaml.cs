@@ -125,7 +125,7 @@ namespace DairyDevelopmentApp.Pages
                 User oUsers = new User();
                 oUsers.CompanyId = GlobalValues.CompanyId;
                 oUsers.FarmerId = GlobalValues.FarmerId;
-                oUsers.Status = 2;
+                oUsers.Status = (int)@enum.Status.Pending;
                 oUsers.ModifiedBy = GlobalValues.FarmerId;
                 oUsers.ModifiedDateTime = DateTime.Now;
                 oUsers.ModifiedDevice = GlobalValues.DeviceType;

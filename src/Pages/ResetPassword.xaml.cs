@@ -133,7 +133,7 @@ namespace DairyDevelopmentApp.Pages
                                         {
                                             model.CompanyId = GlobalValues.CompanyId;
                                             model.FarmerId = GlobalValues.FarmerId;
-                                            model.Status = 4;
+                                            model.Status = (int)@enum.Status.Reset_Password;
                                             model.Password = txtConfirmPwd.Text;
                                             model.NotificationStatus = 2;
                                             model.ModifiedBy = GlobalValues.FarmerId;
@@ -172,7 +172,7 @@ namespace DairyDevelopmentApp.Pages
 
                                 model.CompanyId = GlobalValues.CompanyId;
                                 model.FarmerId = GlobalValues.FarmerId;
-                                model.Status = 5;
+                                model.Status = (int)@enum.Status.Forgot_Password;
                                 model.Password = txtConfirmPwd.Text;
                                 model.ModifiedBy = GlobalValues.FarmerId;
                                 model.ModifiedDateTime = DateTime.Now;

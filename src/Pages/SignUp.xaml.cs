@@ -104,7 +104,7 @@ namespace DairyDevelopmentApp.Pages
                                                                 oUser.FarmerId = this.txtSupplierId.Text;
                                                                 oUser.Name = this.txtShortName.Text;
                                                                 oUser.MobileNo = this.txtMobile.Text;
-                                                                oUser.Status = 6;
+                                                                oUser.Status = (int)@enum.Status.Email_Confirmation;
                                                                 oUser.Password = this.txtPassword.Text;
                                                                 oUser.UserType = 1;
                                                                 oUser.LastLogin = DateTime.Now;
