@@ -78,7 +78,7 @@ namespace DairyDevelopmentApp.Pages
                         User oUser = new User();
                         oUser.CompanyId = GlobalValues.CompanyId;
                         oUser.FarmerId = GlobalValues.FarmerId;
-                        oUser.NotificationStatus = 2;
+                        oUser.NotificationStatus = (int)@enum.NotificationStatus.InactiveNotifications;
 
                         Suppliers oSuppliers = new Suppliers();
                         oSuppliers.CompanyId = GlobalValues.CompanyId;

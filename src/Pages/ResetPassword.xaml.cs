@@ -135,7 +135,7 @@ namespace DairyDevelopmentApp.Pages
                                             model.FarmerId = GlobalValues.FarmerId;
                                             model.Status = (int)@enum.Status.Reset_Password;
                                             model.Password = txtConfirmPwd.Text;
-                                            model.NotificationStatus = 2;
+                                            model.NotificationStatus = (int)@enum.NotificationStatus.InactiveNotifications;
                                             model.ModifiedBy = GlobalValues.FarmerId;
                                             model.ModifiedDateTime = DateTime.Now;
                                             model.ModifiedDevice = GlobalValues.DeviceType;

@@ -136,15 +136,15 @@ namespace DairyDevelopmentApp.ViewsModel
                                     // password-reset screen.
                                     switch (oUserViewModel.NotificationStatus)
                                     {
-                                        case 1:
+                                        case (int)@enum.NotificationStatus.ActiveNotifications:
                                             SuccessfullyLoginWithNotification();
                                             break;
 
-                                        case 2:
+                                        case (int)@enum.NotificationStatus.InactiveNotifications:
                                             SuccessfullyLogin();
                                             break;
 
-                                        case 3:
+                                        case (int)@enum.NotificationStatus.PasswordReset:
                                             PasswordResetPermition();
                                             break;
                                     }
